@@ -53,7 +53,7 @@ namespace RadialSoftenLib
         #region implementation of IPlugin
         public override ProcessorTypeEnum ProcessorType
         {
-            get { return ProcessorTypeEnum.ContinuousSizeModifier; }
+            get { return ProcessorTypeEnum.NativeWPFDrawing; }
         }
 
         public override DrawingContext ProcessImageWPF(DrawingContext drawingContext, BitmapSource originalImage, int currentWidthPix, int currentHeightPix,

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using System.ComponentModel;
 using System.Windows;
 using Melralor.Public.ContainerDomain;
+using Container = Melralor.Public.ContainerDomain.Container;
 using Melralor.Public.Common;
 using Melralor.Public.FileDomain;
 using Melralor.Public.FileDomain.Metadata;
@@ -166,14 +167,14 @@ namespace Melralor.Public.DataSource
             string newAbsoluteContainerPath, string newContainerName)
         {
             throw new NotSupportedException(
-                "This DS implementation (" + base.HumanReadableName + ") does not support this operation");
+                "This DS implementation (" + this.HumanReadableName + ") does not support this operation");
         }
 
         public virtual void MoveFile(Melralor.Public.FileDomain.Image image,
             string newAbsoluteFilePath, string newFileName)
         {
             throw new NotSupportedException(
-                "This DS implementation (" + base.HumanReadableName + ") does not support this operation");
+                "This DS implementation (" + this.HumanReadableName + ") does not support this operation");
         }
 
         public virtual ContainerImage GetContainerImage(Container container)

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using Melralor.Public.ContainerDomain;
+using Container = Melralor.Public.ContainerDomain.Container;
 using System.IO;
 using Melralor.Public.Common;
 using Melralor.Public.FileDomain;
@@ -11,9 +12,6 @@ using Melralor.Public.Settings.Storage;
 using Melralor.Public.FileDomain.Metadata;
 using System.Windows.Media.Imaging;
 using Melralor.Public.Settings;
-using Melralor.Public.GUIControls.FilteringSelection;
-using Melralor.Public.Settings.DataSourceSettings;
-using Melralor.Public.DependencyInjection.Logging;
 
 namespace Melralor.Public.DataSource
 {

@@ -1,10 +1,8 @@
 using System.Windows.Threading;
-using Melralor.Public.ImgProcessing;
 using Melralor.Public.Settings;
 using System.Xml.Serialization;
 using Melralor.Public.ContainerDomain;
 using System.Windows;
-using Melralor.Public.DependencyInjection;
 using Melralor.Public.Common;
 using Melralor.Public.Threading;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Melralor.Public.FileDomain.Manipulation;
 
 namespace Melralor.Public.FileDomain.FileFormat
 {
