@@ -581,10 +581,10 @@ private Image InitializeFbImage(IDictionary<string, object> containerValues, Fac
       albumLoc, srcLink, folllSizeLoc, srcId, albumId, fbContainer); 
     fbImg.FileModifiedDate = dtTime;
     fbImg.SetExifBridge(new ExifMetadataBridge());
-    fbImg.GetExifBridge().Width = (uint) bigImgHeight;
-    fbImg.GetExifBridge().Height = (uint) bigImgWidth;
-    fbImg.SetWidth(origImgHeight);
-    fbImg.SetHeight(origImgWidth);
+    fbImg.GetExifBridge().Width = (uint) bigImgWidth;
+    fbImg.GetExifBridge().Height = (uint) bigImgHeight;
+    fbImg.SetWidth(origImgWidth);
+    fbImg.SetHeight(origImgHeight);
     fbImg.IsFullSizeOriginal = this.DownloadOriginalsByDefault;
     fbImg.NoStreamRead_ImageSize = null;
     fbImg.SetFullUrl(displayLoc);
@@ -800,14 +800,14 @@ public override DSWriteResultEnum PasteContainer(Container destinationContainer,
   messageGuid = null;
 
   FacebookContainer fbDestainationContainer = destinationContainer as FacebookContainer;
-  if (fbDestainationContainer == null) return DSWriteResultEnum.Error;
+  if (fbDestainationContainer == null) return DSWriteResultEnum.ERROR;
   // Albums can be created only for the logged-in user. Any destination whose folder name differs
   // from the root id, such as a friend's folder, is refused with a message.
   if( fbDestainationContainer.GetFolderName() != this._rootUserId )
   {
     messageGuid = new Guid(SubscriberMsgGUID.CANNOT_PASTE_FB_CNT);
     message = Properties.Resources.CannotPasteToSomeoneElse;
-    return DSWriteResultEnum.Error;
+    return DSWriteResultEnum.ERROR;
   }
   // Albums cannot nest, so a paste onto a gallery or the friends hub is redirected to the user's
   // root folder. The message is still filled in, and the result stays Success.
@@ -826,24 +826,24 @@ public override DSWriteResultEnum PasteContainer(Container destinationContainer,
   if (existingSubCnt == null)
   {
     pastedContainer = this.CreateContainer(destinationContainer, newContainerName);
-    return DSWriteResultEnum.Success;
+    return DSWriteResultEnum.FILE_WRITEN;
   }
 
   // here we have existing subCnt
   if (!CanOverWrite && !canRenameNew)
   {
-    return DSWriteResultEnum.SkippedDNotOverwriteExisting;
+    return DSWriteResultEnum.FILE_CONFLICT;
   }
 
   if (CanOverWrite)
   {
     pastedContainer = existingSubCnt;
-    return DSWriteResultEnum.Success;
+    return DSWriteResultEnum.FILE_WRITEN;
   }
   // In this situation canRenameNew == true, so create new container
   newContainerName = AppendRandomNumberWOutMd5(newContainerName);
   pastedContainer = this.CreateContainer(destinationContainer, newContainerName);
-  return DSWriteResultEnum.Success;
+  return DSWriteResultEnum.FILE_WRITEN;
 }
 
 /// <summary>
@@ -893,7 +893,7 @@ public override DSWriteResultEnum PasteFile(Container destinationContainer, Byte
   string uploadFileName = fileName;
   if (hasSameFileName && !canOverwrite && !canRenameNew)
   {
-    return DSWriteResultEnum.SkippedDNotOverwriteExisting;
+    return DSWriteResultEnum.FILE_CONFLICT;
   }
 
   if (hasSameFileName)
@@ -914,7 +914,7 @@ public override DSWriteResultEnum PasteFile(Container destinationContainer, Byte
   {
     fbCnt.GetImages().Add(pastedImage);
   }
-  return DSWriteResultEnum.Success;
+  return DSWriteResultEnum.FILE_WRITEN;
 }
 
 public override IList<string> GetAcceptedPasteExtensions()
@@ -1058,7 +1058,7 @@ public override Container CreateContainer(Container parentContainer, String newC
   // gallery container.
   string newGalIdUnique = this.InternalDoPostOfFBAlbum( newContainerName);
   Facebook.JsonObject postedAlbum = (Facebook.JsonObject) fb.Get( 
-      String.Format("/{0}/photos", newGalIdUnique) );
+      String.Format("/{0}", newGalIdUnique) );
   
   string srcId = postedAlbum["id"] as string;
   String srcName = postedAlbum["name"] as String;
@@ -1110,7 +1110,7 @@ public override Stream GetImageBinaryStream(Image image, IProgressable iProgress
   }
   catch (Exception exc)
   {
-    image.AddErrorInfo(new Error() { Exception = exc, ErrorSeverity=ErrorSeverity.Error });
+    image.AddErrorInfo(new Error() { Exception = exc, ErrorSeverity=ErrorSeverity.ERROR });
     return null;
   }
 }
@@ -1126,7 +1126,7 @@ public override Stream GetThumbnailBinaryStream(Image image)
   }
   catch (Exception exc)
   {
-    image.AddErrorInfo(new Error() { Exception = exc, ErrorSeverity=ErrorSeverity.Error });
+    image.AddErrorInfo(new Error() { Exception = exc, ErrorSeverity=ErrorSeverity.ERROR });
     return null;
   }
 }
@@ -1224,9 +1224,9 @@ public string this[string property]
     switch (property)
     {
       case "JpegCompressionLevel":
-        this.IsValid_JpegCompressionLevel(ref retVal);break;
+        this.IsValid_JpegCompressionLevel(out retVal);break;
       case "UploadLongerDimResPx":
-        this.IsValid_UploadLongerDimResPx(ref retVal);break;
+        this.IsValid_UploadLongerDimResPx(out retVal);break;
       // Unknown property names throw instead of returning null as "no error".
       default:
         throw new ArgumentException("Unexpected JS Exporter Property: " + property);

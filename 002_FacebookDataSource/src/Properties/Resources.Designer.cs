@@ -163,6 +163,30 @@ namespace FacebookDataSource.Properties {
             }
         }
 
+        public static string FacebookDSPluginName {
+            get {
+                return ResourceManager.GetString(ResourceNames.FacebookDSPluginName, _resourceCulture);
+            }
+        }
+        
+        public static string OriginalSize {
+            get {
+                return ResourceManager.GetString(ResourceNames.OriginalSize, _resourceCulture);
+            }
+        }
+        
+        public static string PX {
+            get {
+                return ResourceManager.GetString(ResourceNames.PX, _resourceCulture);
+            }
+        }
+        
+        public static string Photos {
+            get {
+                return ResourceManager.GetString(ResourceNames.Photos, _resourceCulture);
+            }
+        }
+        
         public class ResourceNames
         {
             public const string InitialLiteral = "InitialLiteral";
@@ -196,6 +220,14 @@ namespace FacebookDataSource.Properties {
             public const string SavingChangesToFilesNotAllowed = "SavingChangesToFilesNotAllowed";
 
             public const string UseWebinterface = "UseWebinterface";
+
+            public const string FacebookDSPluginName = "FacebookDSPluginName";
+
+            public const string OriginalSize = "OriginalSize";
+
+            public const string PX = "PX";
+
+            public const string Photos = "Photos";
             
         }
     }
