@@ -35,7 +35,7 @@ namespace PicasaDataSourceLib
 
         private void setFocus(object sEntityAsObj)
         {
-            PicasaDataSource.PicasaDataSource loadedEntity = sEntityAsObj as PicasaDataSource.PicasaDataSource;
+            PicasaDataSource loadedEntity = sEntityAsObj as PicasaDataSource;
             if (loadedEntity!= null && !string.IsNullOrEmpty(loadedEntity.Credential_UserID))
                 {
                     this.passwordBox.Focus();                    

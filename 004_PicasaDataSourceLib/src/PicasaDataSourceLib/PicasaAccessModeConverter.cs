@@ -4,7 +4,6 @@ namespace PicasaDataSourceLib
     using System.Windows.Data;
 
     using Google.Picasa;
-    using PicasaDataSource;
 
     public class PicasaAccessModeConverter : IValueConverter
     {

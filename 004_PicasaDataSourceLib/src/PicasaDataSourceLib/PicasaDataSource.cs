@@ -10,6 +10,7 @@ using Melralor.Public.FileDomain;
 using Melralor.Public.FileDomain.FileFormat;
 using Melralor.Public.FileDomain.Metadata;
 using PicasaDataSource.Properties;
+using RDSBase;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -813,7 +814,7 @@ namespace PicasaDataSourceLib
 
             if (fileExisted && !canOverwrite && !canRenameNew)
             {
-                return Melralor.Public.DataSource.DSWriteResultEnum.ALREADY_EXISTS;
+                return Melralor.Public.DataSource.DSWriteResultEnum.FILE_CONFLICT;
             }
             else
             {
@@ -869,7 +870,7 @@ namespace PicasaDataSourceLib
 
                 // A cut removes the source only after the upload call has returned.
                 if (isCutMoveOperation) srcFileIDataSource.DeleteFile(sourceImage);
-                return Melralor.Public.DataSource.DSWriteResultEnum.SUCCESSFUL;
+                return Melralor.Public.DataSource.DSWriteResultEnum.FILE_WRITEN;
             }
         }
 
@@ -942,7 +943,7 @@ namespace PicasaDataSourceLib
             messageGuid = null;
 
             PicasaContainer picDestContainer = destinationContainer as PicasaContainer;
-            if (picDestContainer == null) return Melralor.Public.DataSource.DSWriteResultEnum.GENERIC_ERROR;
+            if (picDestContainer == null) return Melralor.Public.DataSource.DSWriteResultEnum.ERROR;
 
             // Albums cannot be nested, so a paste into an album goes to the root, with a message
             // naming the container.
@@ -960,22 +961,22 @@ namespace PicasaDataSourceLib
             if (!alredyExists)
             {
                 pastedContainer = CreateContainer(GetRootContainer(), subcontainerDispName);
-                return Melralor.Public.DataSource.DSWriteResultEnum.SUCCESSFUL;
+                return Melralor.Public.DataSource.DSWriteResultEnum.FILE_WRITEN;
             }
             else if (!CanOverWrite && !canRenameNew)
             {
-                return Melralor.Public.DataSource.DSWriteResultEnum.ALREADY_EXISTS;
+                return Melralor.Public.DataSource.DSWriteResultEnum.FILE_CONFLICT;
             }
             else if (CanOverWrite)
             {
                 pastedContainer = existingContainer;
-                return Melralor.Public.DataSource.DSWriteResultEnum.SUCCESSFUL;
+                return Melralor.Public.DataSource.DSWriteResultEnum.FILE_WRITEN;
             }
             else
             {
                 subcontainerDispName = MangleFileName(subcontainerDispName);
                 pastedContainer = CreateContainer(GetRootContainer(), subcontainerDispName);
-                return Melralor.Public.DataSource.DSWriteResultEnum.SUCCESSFUL;
+                return Melralor.Public.DataSource.DSWriteResultEnum.FILE_WRITEN;
             }
         }
 
@@ -1493,6 +1494,13 @@ namespace PicasaDataSourceLib
             return "94EBE2A9-C9D7-48F4-87EE-AC5A04B3FB7C";
         }
 
+        // A remote photo cannot be written through a stream; edited files go through
+        // SaveChanges2RemoteFileWRecompress.
+        public override Stream GetImageBinaryStream4W(Image image)
+        {
+            throw new NotSupportedException();
+        }
+
         public override Stream GetImageBinaryStream(Image image, IProgressable iProgress)
         {
             PicasaImage picImg = image as PicasaImage;
@@ -1589,7 +1597,7 @@ namespace PicasaDataSourceLib
                 {
 
                     // docs wrong: Returns: "true" if flash is on, "false" otherwise
-                    metadata.FlashMode = basePhoto.Exif.Flash.BooleanValue ? Melralor.Public.FileDomain.FlashMode.FlashMode_ON : FlashMode.FlashMode_OFF;
+                    metadata.FlashMode = basePhoto.Exif.Flash.BooleanValue ? Melralor.Public.FileDomain.FlashMode.FlashFired : FlashMode.FlashDidNotFire;
                 }
             }
             catch (Exception)
@@ -1716,7 +1724,7 @@ namespace PicasaDataSourceLib
             if (orgCommentOnServer == null) orgCommentOnServer = string.Empty;
             if (userComment == null) userComment = string.Empty;
 
-            if (userEditMode == MetadataEditMode.Append)
+            if (userEditMode == MetadataEditMode.APPEND)
             {
                 if (string.IsNullOrEmpty(orgCommentOnServer)) return userComment;
                 else
@@ -1744,17 +1752,17 @@ namespace PicasaDataSourceLib
                     }
                 }
             }
-            else if (userEditMode == MetadataEditMode.Prepend)
+            else if (userEditMode == MetadataEditMode.OVERWRITE)
             {
-                // Prepend does not keep the server text; only the user's text is returned.
+                // Overwrite replaces the server text with the user's text.
                 return userComment;
             }
-            else if (userEditMode == MetadataEditMode.DiscardAdd)
+            else if (userEditMode == MetadataEditMode.SET_IF_UNSPECIFIED)
             {
                 if (string.IsNullOrEmpty(orgCommentOnServer)) return userComment;
                 else return orgCommentOnServer;
             }
-            else if (userEditMode == MetadataEditMode.OverWirte)
+            else if (userEditMode == MetadataEditMode.LEAVE_INTACT)
             {
                 return orgCommentOnServer;
             }
@@ -1856,8 +1864,8 @@ namespace PicasaDataSourceLib
                 !ValidateItemCount(out errorMessage) ||
                 !ValidateSearchModeParams(out errorMessage) ||
                 !ValidateUserOnlyModeParams(out errorMessage) ||
-                !IsValid_UploadLongerDimResPx(ref errorMessage) ||
-                !IsValid_JpegCompressionLevel(ref errorMessage))
+                !IsValid_UploadLongerDimResPx(out errorMessage) ||
+                !IsValid_JpegCompressionLevel(out errorMessage))
             {
                 return false;
             }
@@ -1955,9 +1963,9 @@ namespace PicasaDataSourceLib
                     case nameof(QueryItems2Retrieve):
                         ValidateItemCount(out ret); break;
                     case nameof(JpegCompressionLevel):
-                        IsValid_JpegCompressionLevel(ref ret); break;
+                        IsValid_JpegCompressionLevel(out ret); break;
                     case nameof(UploadLongerDimResPx):
-                        IsValid_UploadLongerDimResPx(ref ret); break;
+                        IsValid_UploadLongerDimResPx(out ret); break;
                     default: throw new ArgumentException("Unknown property " + property);
                 }
                 return ret;
