@@ -7,17 +7,67 @@ namespace Tests
 {
     public class SettingsStorageTests
     {
-        [Fact]
-        public void StoredContainerSettingsLoadBack()
+        private static LFSSettingsStorageMgr NewManager()
         {
-            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "cnt.xml");
-            var mgr = new LFSSettingsStorageMgr { SettingsFileLocation = path };
-            mgr.StoreSettings(new ContainerSettings { virtualCntSeqId = 7, virtualCntName = "Trip" }, true);
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "pxSettings.xml");
+            return new LFSSettingsStorageMgr { SettingsFileLocation = path };
+        }
+
+        [Fact]
+        public void StoredContainerSettingsLoadBackWithTheirSpecifiedValues()
+        {
+            var mgr = NewManager();
+            var settings = new ContainerSettings { virtualCntSeqId = 7, virtualCntName = "Trip", sortAscending = false };
+            mgr.StoreSettings(settings, true);
 
             ContainerSettings loaded = mgr.LoadSettings();
 
+            Assert.True(settings.virtualCntSeqIdSpecified);
+            Assert.False(settings.sortAscendingSpecified);
             Assert.Equal(7, loaded.virtualCntSeqId);
             Assert.Equal("Trip", loaded.virtualCntName);
+            Assert.Empty(loaded.VirtualSubContainers.ContainerSettings);
+            Assert.Empty(loaded.ImgProcessingSettings.FilterDefinitions);
+        }
+
+        [Fact]
+        public void StoringIntoAMissingFolderWithoutCreatingItWritesNothing()
+        {
+            var mgr = NewManager();
+            mgr.StoreSettings(new ContainerSettings(), false);
+
+            Assert.False(File.Exists(mgr.SettingsFileLocation));
+        }
+
+        [Fact]
+        public void MissingFileGivesNullAndUnreadableFileIsMovedAside()
+        {
+            var mgr = NewManager();
+            Assert.Null(mgr.LoadSettings());
+
+            Directory.CreateDirectory(Path.GetDirectoryName(mgr.SettingsFileLocation));
+            File.WriteAllText(mgr.SettingsFileLocation, "<not settings");
+
+            // The error is then reported through a class that needs WPF, which Mono lacks; the
+            // file is moved aside before that.
+            var error = Record.Exception(() => mgr.LoadSettings());
+            Assert.True(error == null || error is FileNotFoundException);
+            Assert.False(File.Exists(mgr.SettingsFileLocation));
+            Assert.Equal("<not settings", File.ReadAllText(mgr.SettingsFileLocation + ".error"));
+        }
+
+        [Fact]
+        public void CloneIsASeparateDeepCopy()
+        {
+            var child = new ContainerSettings { virtualCntName = "Best of" };
+            var original = new ContainerSettings { VirtualSubContainers = new VirtualSubContainers { ContainerSettings = new[] { child } } };
+
+            ContainerSettings copy = original.Clone();
+            copy.VirtualSubContainers.ContainerSettings[0].virtualCntName = "Changed";
+
+            Assert.Equal("Best of", child.virtualCntName);
+            Assert.NotSame(original.VirtualSubContainers, copy.VirtualSubContainers);
+            Assert.Empty(new ContainerSettings().Clone().VirtualSubContainers.ContainerSettings);
         }
     }
 }
