@@ -147,8 +147,9 @@ namespace Facebook
                 var picture = (FacebookMediaObject)parameters["picture"];
                 string album = node.Length > 1 ? node[1] : PhotoStore.DefaultAlbum;
                 Directory.CreateDirectory(PhotoStore.FullPath(node[0], album));
-                File.WriteAllBytes(PhotoStore.FullPath(node[0], album, picture.FileName), picture.GetValue());
-                id = PhotoStore.Id(node[0], album, picture.FileName);
+                string name = PhotoStore.FreeName(node[0], album, picture.FileName);
+                File.WriteAllBytes(PhotoStore.FullPath(node[0], album, name), picture.GetValue());
+                id = PhotoStore.Id(node[0], album, name);
             }
             return new JsonObject { { "id", id } };
         }

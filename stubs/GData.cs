@@ -425,18 +425,14 @@ namespace Google.GData.Photos
         }
 
         /// <summary>
-        /// Stores the picture in the album of the feed address under the given file name, or, as
-        /// photos of the same title may coexist, as "name (2).ext" and so on when it is taken.
+        /// Stores the picture in the album of the feed address under the given file name, or a free
+        /// one beside it, as photos of the same title may coexist.
         /// </summary>
         public AtomEntry Insert(Uri feedUri, Stream stream, string contentType, string slug)
         {
             string[] parts = PicasaQuery.Parts(feedUri.ToString());
             Directory.CreateDirectory(PhotoStore.FullPath(parts[1], parts[3]));
-            string name = slug;
-            for (int n = 2; File.Exists(PhotoStore.FullPath(parts[1], parts[3], slug)); n++)
-            {
-                slug = Path.GetFileNameWithoutExtension(name) + " (" + n + ")" + Path.GetExtension(name);
-            }
+            slug = PhotoStore.FreeName(parts[1], parts[3], slug);
             using (var file = File.Create(PhotoStore.FullPath(parts[1], parts[3], slug)))
             {
                 stream.CopyTo(file);

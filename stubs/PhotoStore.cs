@@ -148,6 +148,19 @@ namespace ServiceStubs
         }
 
         /// <summary>
+        /// The name itself when the album has no such file yet, else "name (2).ext", "name (3).ext"...
+        /// </summary>
+        public static string FreeName(string user, string album, string name)
+        {
+            string free = name;
+            for (int n = 2; File.Exists(FullPath(user, album, free)); n++)
+            {
+                free = Path.GetFileNameWithoutExtension(name) + " (" + n + ")" + Path.GetExtension(name);
+            }
+            return free;
+        }
+
+        /// <summary>
         /// Text kept beside a photo, such as its summary or keywords, in "photo.kind.txt".
         /// </summary>
         public static string ReadSidecar(string file, string kind)
