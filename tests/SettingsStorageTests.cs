@@ -1,4 +1,6 @@
 using System.IO;
+using System.Threading;
+using Melralor.Diagnostics;
 using Melralor.Public.Settings;
 using Melralor.Settings.Storage;
 using Xunit;
@@ -37,6 +39,18 @@ namespace Tests
             mgr.StoreSettings(new ContainerSettings(), false);
 
             Assert.False(File.Exists(mgr.SettingsFileLocation));
+        }
+
+        [Fact]
+        public void StoringFromABackgroundThreadIsLoggedAsAWarning()
+        {
+            var mgr = NewManager();
+            var worker = new Thread(() => mgr.StoreSettings(new ContainerSettings(), true)) { IsBackground = true };
+            worker.Start();
+            worker.Join();
+
+            Assert.True(File.Exists(mgr.SettingsFileLocation));
+            Assert.Contains("background thread: Void StoreSettings", Debug.GeneratedTextRaw);
         }
 
         [Fact]

@@ -110,8 +110,15 @@ namespace Melralor.Diagnostics
             }
         }
 
+        /// <summary>
+        /// Logs a warning, naming the caller, when called from a background thread.
+        /// </summary>
         public static void WarnIfThreadBackground()
         {
+            if (System.Threading.Thread.CurrentThread.IsBackground)
+            {
+                WriteLine("Warning: called from a background thread: " + new System.Diagnostics.StackFrame(1).GetMethod());
+            }
         }
 
 
