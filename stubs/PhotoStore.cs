@@ -222,7 +222,13 @@ namespace ServiceStubs
             while (true)
             {
                 TcpClient client = listener.AcceptTcpClient();
-                ThreadPool.QueueUserWorkItem(_ => Answer(client));
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    // A request that fails, such as a picture that cannot be decoded, only drops
+                    // its connection; the host process goes on.
+                    try { Answer(client); }
+                    catch (Exception) { client.Close(); }
+                });
             }
         }
 
