@@ -255,9 +255,10 @@ namespace ServiceStubs
                 if (file.StartsWith(Path.GetFullPath(Root)) && File.Exists(file))
                 {
                     body = maxSide > 0 ? Scale(file, maxSide) : File.ReadAllBytes(file);
-                    if (maxSide == 0 && Path.GetExtension(file).ToLowerInvariant() != ".jpg" && Path.GetExtension(file).ToLowerInvariant() != ".jpeg")
+                    string extension = Path.GetExtension(file).TrimStart('.').ToLowerInvariant();
+                    if (maxSide == 0 && extension != "jpg" && extension != "jpeg")
                     {
-                        type = "image/" + Path.GetExtension(file).TrimStart('.').ToLowerInvariant();
+                        type = "image/" + extension;
                     }
                 }
                 else if (relative == "login")
