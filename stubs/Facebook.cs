@@ -129,12 +129,14 @@ namespace Facebook
 
         /// <summary>
         /// "/me/albums" makes an album; "/{album}/photos" or "/me/photos" (into the default album)
-        /// stores the picture. Both answer the new object's id.
+        /// stores the picture. Both answer the new object's id. Only the signed-in user's own
+        /// objects take writes, and only pictures are stored.
         /// </summary>
         public object Post(string path, IDictionary<string, object> parameters)
         {
             string[] parts = path.Trim('/').Split('/');
             string[] node = Node(parts[0]);
+            if (node[0] != me) throw new ArgumentException("Not allowed to write to: " + parts[0]);
             string id;
             if (parts[1] == "albums")
             {
@@ -145,6 +147,7 @@ namespace Facebook
             else
             {
                 var picture = (FacebookMediaObject)parameters["picture"];
+                if (!PhotoStore.IsPicture(picture.GetValue())) throw new ArgumentException("Not a picture: " + picture.FileName);
                 string album = node.Length > 1 ? node[1] : PhotoStore.DefaultAlbum;
                 Directory.CreateDirectory(PhotoStore.FullPath(node[0], album));
                 string name = PhotoStore.FreeName(node[0], album, picture.FileName);

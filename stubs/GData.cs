@@ -141,6 +141,9 @@ namespace Google.GData.Client
 
     public class GDataRequestException : Exception
     {
+        public GDataRequestException(string message) : base(message)
+        {
+        }
     }
 }
 
@@ -346,7 +349,7 @@ namespace Google.GData.Photos
 
         public string Id
         {
-            get { return entry.Photo; }
+            get { return PhotoStore.Id(entry.User, entry.Album, entry.Photo); }
         }
 
         public uint Size
@@ -389,9 +392,13 @@ namespace Google.GData.Photos
             Credentials = new GDataCredentials(username, password);
         }
 
+        /// <summary>
+        /// A user or album that the store lacks is answered with an error, as the service does.
+        /// </summary>
         public PicasaFeed Query(PicasaQuery query)
         {
             string[] parts = PicasaQuery.Parts(query.Uri);
+            if (parts[0] != "all") CheckExists(parts, parts.Length > 3);
             var feed = new PicasaFeed();
             if (parts[0] == "all")
             {
@@ -431,13 +438,32 @@ namespace Google.GData.Photos
         public AtomEntry Insert(Uri feedUri, Stream stream, string contentType, string slug)
         {
             string[] parts = PicasaQuery.Parts(feedUri.ToString());
+            CheckExists(parts, parts.Length < 4 || parts[3] != PhotoStore.DefaultAlbum);
+            var buffer = new MemoryStream();
+            stream.CopyTo(buffer);
+            byte[] picture = buffer.ToArray();
+            if (!PhotoStore.IsPicture(picture)) throw new GDataRequestException("Not a picture: " + slug);
             Directory.CreateDirectory(PhotoStore.FullPath(parts[1], parts[3]));
             slug = PhotoStore.FreeName(parts[1], parts[3], slug);
-            using (var file = File.Create(PhotoStore.FullPath(parts[1], parts[3], slug)))
-            {
-                stream.CopyTo(file);
-            }
+            File.WriteAllBytes(PhotoStore.FullPath(parts[1], parts[3], slug), picture);
             return PhotoEntry(parts[1], parts[3], slug, null);
+        }
+
+        /// <summary>
+        /// Refuses a feed address whose user, or with albumRequired whose album, the store lacks.
+        /// </summary>
+        private static void CheckExists(string[] parts, bool albumRequired)
+        {
+            string user = parts.Length > 1 ? parts[1] : string.Empty;
+            string album = parts.Length > 3 ? parts[3] : string.Empty;
+            if (user.Length == 0 || !Directory.Exists(PhotoStore.FullPath(user)))
+            {
+                throw new GDataRequestException("Unknown user: " + user);
+            }
+            if (albumRequired && (album.Length == 0 || !Directory.Exists(PhotoStore.FullPath(user, album))))
+            {
+                throw new GDataRequestException("Unknown album: " + album);
+            }
         }
 
         internal static AlbumEntry AlbumEntry(string user, string album)
@@ -465,7 +491,7 @@ namespace Google.GData.Photos
             entry.Summary.Text = PhotoStore.ReadSidecar(file, "summary");
             entry.Media.Keywords.Value = PhotoStore.ReadSidecar(file, "keywords");
             entry.AlternateUri = new AtomUri(PhotoStore.Url(user, album, null, 0) + "#" + photo);
-            entry.SelfUri = new AtomUri(PhotoStore.BaseUrl + "data/entry/base/user/" + user + "/albumid/" + album + "/photoid/" + photo);
+            entry.SelfUri = new AtomUri(PhotoStore.BaseUrl + "data/entry/base/user/" + user + "/albumid/" + album + "/photoid/" + PhotoStore.Id(user, album, photo));
             entry.Updated = File.GetLastWriteTime(file);
             entry.Authors.Add(new AtomPerson(user));
             entry.Media.Content.Attributes["url"] = PhotoStore.Url(user, album, photo, original ? 0 : 1600);

@@ -56,8 +56,9 @@ namespace ServiceStubs
                 {
                     if (listener == null)
                     {
-                        listener = new TcpListener(IPAddress.Loopback, Port);
-                        listener.Start();
+                        var started = new TcpListener(IPAddress.Loopback, Port);
+                        started.Start();
+                        listener = started;
                         new Thread(Serve) { IsBackground = true }.Start();
                     }
                 }
@@ -106,6 +107,21 @@ namespace ServiceStubs
             using (var image = System.Drawing.Image.FromStream(stream, false, false))
             {
                 return image.Size;
+            }
+        }
+
+        /// <summary>
+        /// Whether the bytes are a picture that the store can serve and measure.
+        /// </summary>
+        public static bool IsPicture(byte[] bytes)
+        {
+            try
+            {
+                using (System.Drawing.Image.FromStream(new MemoryStream(bytes), false, true)) return true;
+            }
+            catch (ArgumentException)
+            {
+                return false;
             }
         }
 

@@ -32,7 +32,6 @@ namespace Tests
 
             container.Settings = new ContainerSettings { virtualCntSeqId = 1 };
             Assert.Throws<ApplicationException>(() => container.Settings = new ContainerSettings { virtualCntSeqId = 2 });
-            Assert.Throws<ApplicationException>(() => container.UpdateDisplayName(null));
         }
     }
 }

@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Debug log")]
     public class SettingsStorageTests
     {
         private static LFSSettingsStorageMgr NewManager()
@@ -19,7 +20,9 @@ namespace Tests
         public void StoredContainerSettingsLoadBackWithTheirSpecifiedValues()
         {
             var mgr = NewManager();
-            var settings = new ContainerSettings { virtualCntSeqId = 7, virtualCntName = "Trip", sortAscending = false };
+            var virtualChild = new ContainerSettings { virtualCntSeqId = 3, isVirtualContainer = true };
+            var settings = new ContainerSettings { virtualCntSeqId = 7, virtualCntName = "Trip", sortAscending = false,
+                VirtualSubContainers = new VirtualSubContainers { ContainerSettings = new[] { virtualChild } } };
             mgr.StoreSettings(settings, true);
 
             ContainerSettings loaded = mgr.LoadSettings();
@@ -28,7 +31,9 @@ namespace Tests
             Assert.False(settings.sortAscendingSpecified);
             Assert.Equal(7, loaded.virtualCntSeqId);
             Assert.Equal("Trip", loaded.virtualCntName);
-            Assert.Empty(loaded.VirtualSubContainers.ContainerSettings);
+            ContainerSettings loadedChild = Assert.Single(loaded.VirtualSubContainers.ContainerSettings);
+            Assert.Equal(3, loadedChild.virtualCntSeqId);
+            Assert.True(loadedChild.isVirtualContainer);
             Assert.Empty(loaded.ImgProcessingSettings.FilterDefinitions);
         }
 

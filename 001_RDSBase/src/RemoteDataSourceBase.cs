@@ -28,6 +28,7 @@ namespace RDSBase
                 if (uploadLongerDimResPx != value)
                 {
                     uploadLongerDimResPx = value;
+                    OnPropertyChanged("UploadLongerDimResPx");
                 }
             }
         }

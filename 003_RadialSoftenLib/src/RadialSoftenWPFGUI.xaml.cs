@@ -110,7 +110,7 @@ namespace RadialSoftenLib
             // Slider 0–100 maps to alpha 0–255 with truncation. For example, 90 gives 229.5, which
             // becomes 229.
             int opacity = (int)(((double)opacitySlider.Value / 100.0) * 255.0);
-            string colorOpacity = Convert.ToString((byte)opacity, 16).PadLeft(2, '0');
+            string colorOpacity = Convert.ToString((byte)opacity, 16);
 
             // The opacity hex is put in front of the six RGB digits taken from the HTML form.
             return @"#" + colorOpacity + clr.TrimStart('#');

@@ -183,7 +183,7 @@ namespace PicasaDataSourceLib
 
                 // Setting ExtraParameters changes the cached query object itself, so any later use
                 // of GetPhotoQuery also carries these parameters.
-                GetPhotoQuery().ExtraParameters = "imgmax=molio&thumbsize=1600";
+                GetPhotoQuery().ExtraParameters = "imgmax=d";
                 PicasaFeed feedCache = service.Query(GetPhotoQuery());
                 foreach (PicasaEntry currentPicture in feedCache.Entries)
                 {

@@ -723,15 +723,14 @@ namespace PicasaDataSourceLib
             if (entry != null)
             {
                 // These CacheEntry accessors are read as width, height and byte size. For example,
-                // 4000 x 3000 gives 12 MP. The size is divided by 1024 once, so the "MB" figure is
-                // bytes/1024.
+                // 4000 x 3000 gives 12 MP, and 2,097,152 bytes give 2 MB.
                 decimal width = entry.GetRevision();
                 decimal height = entry.GetTimestamp();
                 decimal size = entry.GetSize();
                 decimal mpix = ((width * height) / 1000000m);
 
                 string mpixStr = string.Format("{0}MP (aprox.)", mpix);
-                string sizeStr = string.Format("{0}MB (aprox.)", size / 1024.0m);
+                string sizeStr = string.Format("{0}MB (aprox.)", size / 1024.0m / 1024.0m);
                 return string.Format("Size: {0}x{1}px, {2}, {3}", width, height, mpixStr, sizeStr);
             }
             else return string.Empty;
@@ -1620,7 +1619,7 @@ namespace PicasaDataSourceLib
                     if (this.DownloadOriginalsByDefault)
                         metadata.Height = ((uint)photoEntry.Height); // width is that thumb is max width on client - height real
                     else
-                        metadata.Height = (uint)Convert.ToInt32(basePhoto.Media.Content.Attributes["width"]); // width is that thumb is max width on client - height real
+                        metadata.Height = (uint)Convert.ToInt32(basePhoto.Media.Content.Attributes["height"]); // width is that thumb is max width on client - height real
                 }
             }
             catch (Exception)
@@ -1687,7 +1686,7 @@ namespace PicasaDataSourceLib
                     if (this.DownloadOriginalsByDefault)
                         metadata.Width = ((uint)photoEntry.Width); // width is that thumb is max width on client - height real
                     else
-                        metadata.Width = (uint)Convert.ToInt32(basePhoto.Media.Content.Attributes["height"]); // width is that thumb is max width on client - height real
+                        metadata.Width = (uint)Convert.ToInt32(basePhoto.Media.Content.Attributes["width"]); // width is that thumb is max width on client - height real
                 }
             } catch (Exception)
             {
