@@ -1,5 +1,7 @@
 using System.Windows;
+using System.Windows.Threading;
 using FacebookDataSource;
+using Melralor.Diagnostics;
 
 namespace PluginHost
 {
@@ -10,6 +12,12 @@ namespace PluginHost
             FacebookDS.AssureRequiredDirs();
             PicasaDataSourceLib.PicasaDataSource.AssureRequiredDirs();
             base.OnStartup(e);
+        }
+
+        private void OnUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+        {
+            GenericExceptionHandler.LogUnhandledException(e.Exception, true);
+            e.Handled = true;
         }
     }
 }

@@ -10,9 +10,11 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using FacebookDataSource;
+using Melralor.Diagnostics;
 using Melralor.Public.Common;
 using Melralor.Public.ContainerDomain;
 using Melralor.Public.DataSource;
+using Melralor.Public.FileDomain;
 using Melralor.Public.FileDomain.Metadata;
 using Melralor.Public.GraphicProcessing;
 using Microsoft.Win32;
@@ -34,13 +36,16 @@ namespace PluginHost
         private IDataSource source;
         private Container container;
         private BitmapSource shownBitmap;
+        private object copiedItem;
+        private IDataSource copiedFrom;
+        private bool isCut;
 
         public MainWindow()
         {
             InitializeComponent();
             Add(dataSources, new FacebookDS());
             Add(dataSources, new PicasaDataSourceLib.PicasaDataSource { PicasaAccessMode = PicasaAccessMode.USER_NAME, AlbumOwnerUserId = Environment.UserName });
-            Add(processors, new RadialSoftenWPF());
+            Add(processors, (IImageProcessor)new RadialSoftenWPF().GetPluginSetupGUI().GetDefinedPlugin());
             dataSourceList.ItemsSource = dataSources;
             processorList.ItemsSource = processors;
             UpdateButtons();
@@ -119,20 +124,37 @@ namespace PluginHost
             }
             catch (Exception exc)
             {
-                MessageBox.Show(this, exc.Message);
+                GenericExceptionHandler.HandleException(exc, true);
             }
             UpdateButtons();
         }
 
         private void OnOpenRoot(object sender, RoutedEventArgs e)
         {
-            source = dataSourceList.SelectedItem as IDataSource;
-            if (source == null) return;
-            ((DataSourceBase)source).CommunicatesWndParentWnd = this;
+            if (dataSourceList.SelectedItem != null) Open((DataSourceBase)dataSourceList.SelectedItem);
+        }
+
+        /// <summary>
+        /// Browses the data source from its root as the current item, the others no longer current.
+        /// </summary>
+        private void Open(DataSourceBase opened)
+        {
+            source = opened;
+            foreach (PluginBase dataSource in dataSources) dataSource.IsSelectedAsCurrentItem = dataSource == opened;
+            opened.ItemBeingCurrentHasBeenChanged -= OnCurrentDataSourceReplaced;
+            opened.ItemBeingCurrentHasBeenChanged += OnCurrentDataSourceReplaced;
+            opened.CommunicatesWndParentWnd = this;
             parents.Clear();
             Container root = null;
-            IDataSource opened = source;
             Run(() => { opened.Initialize(); root = opened.GetRootContainerShallow(); return null; }, () => Load(root));
+        }
+
+        /// <summary>
+        /// An Edit replaced the open data source: the edited instance is browsed from its root.
+        /// </summary>
+        private void OnCurrentDataSourceReplaced(object sender, EventArgs e)
+        {
+            Open((DataSourceBase)sender);
         }
 
         private void Load(Container toLoad)
@@ -150,9 +172,34 @@ namespace PluginHost
                 }
                 foreach (Image file in files ?? new Image[0])
                 {
-                    itemList.Items.Add(new ListBoxItem { Content = file.FileName, Tag = file });
+                    var thumbnail = new System.Windows.Controls.Image { Width = 48, Height = 48, Margin = new Thickness(0, 0, 4, 0) };
+                    var content = new StackPanel { Orientation = Orientation.Horizontal };
+                    content.Children.Add(thumbnail);
+                    content.Children.Add(new TextBlock { Text = file.FileName, VerticalAlignment = VerticalAlignment.Center });
+                    itemList.Items.Add(new ListBoxItem { Content = content, Tag = file });
+                    ShowThumbnail(source, file, thumbnail);
                 }
             });
+        }
+
+        private async void ShowThumbnail(IDataSource dataSource, Image file, System.Windows.Controls.Image thumbnail)
+        {
+            thumbnail.Source = await Task.Run(() => ReadBitmap(dataSource.GetThumbnailBinaryStream(file)));
+        }
+
+        private static BitmapImage ReadBitmap(Stream stream)
+        {
+            if (stream == null) return null;
+            using (stream)
+            {
+                var bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                bitmap.StreamSource = stream;
+                bitmap.EndInit();
+                bitmap.Freeze();
+                return bitmap;
+            }
         }
 
         private void Reload()
@@ -180,44 +227,52 @@ namespace PluginHost
             UpdateButtons();
         }
 
+        /// <summary>
+        /// Shows the photo; its size, date taken and camera, where the metadata has them, go into
+        /// the description line, and its comment and keywords into their boxes.
+        /// </summary>
         private void Show(Image image)
         {
             BitmapImage bitmap = null;
             string description = null;
+            var metadata = new ExifMetadataBridge();
             Run(() =>
             {
-                using (Stream stream = source.GetImageBinaryStream(image, null))
-                {
-                    if (stream == null) return "The picture cannot be read.";
-                    bitmap = new BitmapImage();
-                    bitmap.BeginInit();
-                    bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                    bitmap.StreamSource = stream;
-                    bitmap.EndInit();
-                    bitmap.Freeze();
-                }
+                bitmap = ReadBitmap(source.GetImageBinaryStream(image, null));
+                if (bitmap == null) return "The picture cannot be read.";
                 description = source.GetFullSizeImgDescrString(image, container);
+                metadata = source.ReadMetadataNoStream(image) ?? metadata;
                 return null;
             }, () =>
             {
                 shownBitmap = bitmap;
-                descriptionText.Text = description;
+                var parts = new List<string> { description, metadata.CameraModel };
+                if (metadata.Width.HasValue && metadata.Height.HasValue) parts.Add(metadata.Width + " x " + metadata.Height);
+                if (metadata.DateImageTaken.HasValue) parts.Add(metadata.DateImageTaken.Value.ToString("g"));
+                descriptionText.Text = string.Join(", ", parts.Where(part => !string.IsNullOrEmpty(part)));
+                commentBox.Text = metadata.Comment;
+                keywordsBox.Text = metadata.Keywords;
                 Render();
             });
         }
 
-        /// <summary>
-        /// Draws the shown photo, with the selected image processor drawn over it.
-        /// </summary>
         private void Render()
         {
-            if (shownBitmap == null) return;
+            picture.Source = Draw(processorList.SelectedItem as IImageProcessor);
+        }
+
+        /// <summary>
+        /// The shown photo with the image processor, if any, drawn over it; null while no photo is
+        /// shown. The edit window's preview draws through here too.
+        /// </summary>
+        public BitmapSource Draw(IImageProcessor processor)
+        {
+            if (shownBitmap == null) return null;
             int width = shownBitmap.PixelWidth, height = shownBitmap.PixelHeight;
             var visual = new DrawingVisual();
             using (DrawingContext drawingContext = visual.RenderOpen())
             {
                 drawingContext.DrawImage(shownBitmap, new Rect(0, 0, width, height));
-                IImageProcessor processor = processorList.SelectedItem as IImageProcessor;
                 if (processor != null)
                 {
                     processor.ProcessImageWPF(drawingContext, shownBitmap, width, height, processor.ExternalIntensityPerc, null);
@@ -225,7 +280,7 @@ namespace PluginHost
             }
             var rendered = new RenderTargetBitmap(width, height, 96, 96, PixelFormats.Pbgra32);
             rendered.Render(visual);
-            picture.Source = rendered;
+            return rendered;
         }
 
         private void OnFullSize(object sender, RoutedEventArgs e)
@@ -248,6 +303,10 @@ namespace PluginHost
             renameButton.IsEnabled = writable && ds.SupportsObjectRename && SelectedItem != null;
             deleteButton.IsEnabled = writable && ds.SupportsObjectDelete && SelectedItem != null;
             rotateButton.IsEnabled = writable && ds.SupportsFileContentsEdit && isImage;
+            saveButton.IsEnabled = rotateButton.IsEnabled;
+            copyButton.IsEnabled = SelectedItem != null;
+            cutButton.IsEnabled = deleteButton.IsEnabled;
+            pasteButton.IsEnabled = writable && copiedItem != null;
             metadataButton.IsEnabled = writable && ds.SupportsMetadataEdit && isImage;
             fullSizeButton.IsEnabled = ds != null && ds.SupportsDownsizedFullImages && isImage;
         }
@@ -255,17 +314,131 @@ namespace PluginHost
         private void OnUpload(object sender, RoutedEventArgs e)
         {
             var dialog = new OpenFileDialog();
+            IList<string> extensions = source.GetAcceptedPasteExtensions();
+            if (extensions != null) dialog.Filter = "Pictures|" + string.Join(";", extensions.Select(extension => "*" + extension));
             if (dialog.ShowDialog(this) != true) return;
             byte[] bytes = File.ReadAllBytes(dialog.FileName);
             string fileName = Path.GetFileName(dialog.FileName);
+            IDataSource into = source;
+            Container target = container;
+            Run(() => PasteBytes(into, target, bytes, fileName, null, false, null), Reload);
+        }
+
+        /// <summary>
+        /// Pastes a picture without overwriting. Into a remote data source with an upload size set,
+        /// the picture goes scaled to that longer side and encoded as JPEG at its JPEG level.
+        /// Answers the message to show, or null.
+        /// </summary>
+        private static string PasteBytes(IDataSource into, Container target, byte[] bytes, string fileName,
+            Image sourceImage, bool isCutMoveOperation, IDataSource from)
+        {
+            var remote = into as IRemoteDataSource;
+            if (remote != null && remote.UploadLongerDimResPx > 0)
+            {
+                BitmapSource original = ReadBitmap(new MemoryStream(bytes));
+                double factor = Math.Min(1.0, (double)remote.UploadLongerDimResPx / Math.Max(original.PixelWidth, original.PixelHeight));
+                bytes = EncodeJpeg(new TransformedBitmap(original, new ScaleTransform(factor, factor)),
+                    new JpegBitmapEncoder { QualityLevel = remote.JpegCompressionLevel });
+                fileName = Path.ChangeExtension(fileName, ".jpg");
+            }
+            Image pasted, overwritten;
+            string message;
+            Guid? messageGuid;
+            DSWriteResultEnum result = into.PasteFile(target, bytes, bytes.Length, fileName, false, true, sourceImage, isCutMoveOperation, from,
+                out pasted, out overwritten, out message, out messageGuid);
+            return Report(result, message);
+        }
+
+        private static string Report(DSWriteResultEnum result, string message)
+        {
+            return message ?? (result == DSWriteResultEnum.FILE_WRITEN ? null : result.ToString());
+        }
+
+        private static byte[] EncodeJpeg(BitmapSource picture, JpegBitmapEncoder encoder)
+        {
+            encoder.Frames.Add(BitmapFrame.Create(picture));
+            using (var output = new MemoryStream())
+            {
+                encoder.Save(output);
+                return output.ToArray();
+            }
+        }
+
+        private void OnCopy(object sender, RoutedEventArgs e)
+        {
+            Remember(false);
+        }
+
+        private void OnCut(object sender, RoutedEventArgs e)
+        {
+            Remember(true);
+        }
+
+        private void Remember(bool cut)
+        {
+            copiedItem = SelectedItem;
+            copiedFrom = source;
+            isCut = cut;
+            UpdateButtons();
+        }
+
+        /// <summary>
+        /// Pastes the copied photo, or the copied album and then each of its photos, into the
+        /// current container of the open data source.
+        /// </summary>
+        private void OnPaste(object sender, RoutedEventArgs e)
+        {
+            object item = copiedItem;
+            IDataSource from = copiedFrom, into = source;
+            Container target = container;
+            bool cut = isCut;
             Run(() =>
             {
-                Image pasted, overwritten;
+                Image image = item as Image;
+                if (image != null) return PastePhoto(from, image, into, target, cut);
+                Container album = (Container)item, pastedAlbum;
                 string message;
                 Guid? messageGuid;
-                DSWriteResultEnum result = source.PasteFile(container, bytes, bytes.Length, fileName, false, true, null, false, null,
-                    out pasted, out overwritten, out message, out messageGuid);
-                return message ?? (result == DSWriteResultEnum.FILE_WRITEN ? null : result.ToString());
+                var messages = new List<string> { Report(into.PasteContainer(target, album, album.DisplayName, out pastedAlbum, false, true, out message, out messageGuid), message) };
+                if (pastedAlbum != null)
+                {
+                    Container[] containers;
+                    Image[] photos;
+                    from.GetSubCntsAndFiles(album, out containers, out photos);
+                    messages.AddRange((photos ?? new Image[0]).Select(photo => PastePhoto(from, photo, into, pastedAlbum, cut)));
+                }
+                messages.RemoveAll(m => m == null);
+                return messages.Count == 0 ? null : string.Join(Environment.NewLine, messages);
+            }, Reload);
+        }
+
+        private static string PastePhoto(IDataSource from, Image image, IDataSource into, Container target, bool cut)
+        {
+            var bytes = new MemoryStream();
+            using (Stream stream = from.GetImageBinaryStream(image, null))
+            {
+                if (stream == null) return "The picture cannot be read.";
+                stream.CopyTo(bytes);
+            }
+            return PasteBytes(into, target, bytes.ToArray(), image.FileName, image, cut, from);
+        }
+
+        /// <summary>
+        /// Saves the shown photo as drawn with the selected image processor, as JPEG, with the
+        /// comment and keywords in their boxes.
+        /// </summary>
+        private void OnSaveWithFilter(object sender, RoutedEventArgs e)
+        {
+            Image image = (Image)SelectedItem;
+            BitmapSource drawn = Draw(processorList.SelectedItem as IImageProcessor);
+            if (drawn == null) return;
+            byte[] bytes = EncodeJpeg(drawn, new JpegBitmapEncoder());
+            MetadataEditViewModel metadata = MetadataFromBoxes();
+            Container target = container;
+            Run(() =>
+            {
+                source.SaveChanges2RemoteFileWRecompress(target, image, new MemoryStream(bytes), "image/jpeg", image.FileName, metadata);
+                return null;
             }, Reload);
         }
 
@@ -307,14 +480,19 @@ namespace PluginHost
         private void OnSaveMetadata(object sender, RoutedEventArgs e)
         {
             Image image = (Image)SelectedItem;
-            var metadata = new MetadataEditViewModel
+            MetadataEditViewModel metadata = MetadataFromBoxes();
+            Run(() => { source.SaveChangedMetadataNoStream(image, metadata); return null; }, null);
+        }
+
+        private MetadataEditViewModel MetadataFromBoxes()
+        {
+            return new MetadataEditViewModel
             {
                 Comment = commentBox.Text,
                 CommentEditMode = MetadataEditMode.OVERWRITE,
                 Keywords = keywordsBox.Text,
                 KeywordsEditMode = MetadataEditMode.APPEND
             };
-            Run(() => { source.SaveChangedMetadataNoStream(image, metadata); return null; }, null);
         }
 
         #endregion
