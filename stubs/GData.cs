@@ -398,7 +398,7 @@ namespace Google.GData.Photos
         public PicasaFeed Query(PicasaQuery query)
         {
             string[] parts = PicasaQuery.Parts(query.Uri);
-            if (parts[0] != "all") CheckExists(parts, parts.Length > 3);
+            if (parts[0] != "all") CheckExists(parts, parts.Length > 2);
             var feed = new PicasaFeed();
             if (parts[0] == "all")
             {
