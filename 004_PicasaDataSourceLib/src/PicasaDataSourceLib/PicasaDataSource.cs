@@ -1619,7 +1619,7 @@ namespace PicasaDataSourceLib
                     if (this.DownloadOriginalsByDefault)
                         metadata.Height = ((uint)photoEntry.Height); // width is that thumb is max width on client - height real
                     else
-                        metadata.Height = (uint)Convert.ToInt32(basePhoto.Media.Content.Attributes["height"]); // width is that thumb is max width on client - height real
+                        metadata.Height = (uint)Convert.ToInt32(basePhoto.Media.Content.Attributes["height"]);
                 }
             }
             catch (Exception)
@@ -1686,7 +1686,7 @@ namespace PicasaDataSourceLib
                     if (this.DownloadOriginalsByDefault)
                         metadata.Width = ((uint)photoEntry.Width); // width is that thumb is max width on client - height real
                     else
-                        metadata.Width = (uint)Convert.ToInt32(basePhoto.Media.Content.Attributes["width"]); // width is that thumb is max width on client - height real
+                        metadata.Width = (uint)Convert.ToInt32(basePhoto.Media.Content.Attributes["width"]);
                 }
             } catch (Exception)
             {
