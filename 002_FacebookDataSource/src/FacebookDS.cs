@@ -521,17 +521,19 @@ private Image InitializeFbImage(IDictionary<string, object> containerValues, Fac
   string folllSizeLoc = null;
   string displayLoc = null;
 
-  // Photo entries carry an "images" array expected to hold at least three sizes, sorted by height
-  // in descending order: index 0 is the largest, index 1 the middle and index 2 the smallest.
+  // Photo entries carry an "images" array, usually of three sizes, sorted by height in descending
+  // order: index 0 is the largest, index 1 the middle and index 2 the smallest. With fewer sizes the
+  // smallest given stands in for the missing ones.
   JsonArray imagesArray = containerValues["images"] as JsonArray;
-  if (imagesArray != null)
+  if (imagesArray != null && imagesArray.Count > 0)
   {
+    int lastIndex = imagesArray.Count - 1;
     // sorted DESC by height
-    IDictionary<string, object> imageValues = ((List<object>)imagesArray)[2] as IDictionary<string, object>;// lowest res image
+    IDictionary<string, object> imageValues = ((List<object>)imagesArray)[Math.Min(2, lastIndex)] as IDictionary<string, object>;// lowest res image
     folllSizeLoc = imageValues["source"] as string;
     int lowImgHeight = Convert.ToInt32(imageValues["height"]);
 
-    IDictionary<string, object> imageValues1 = ((List<object>)imagesArray)[1] as IDictionary<string, object>;// middle res image
+    IDictionary<string, object> imageValues1 = ((List<object>)imagesArray)[Math.Min(1, lastIndex)] as IDictionary<string, object>;// middle res image
     displayLoc = imageValues1["source"] as string;
     bigImgHeight = Convert.ToInt32(imageValues1["height"]);
     bigImgWidth = Convert.ToInt32(imageValues1["width"]);
@@ -861,7 +863,7 @@ private string AppendRandomNumberWOutMd5(string tgtDescription)
       return tgtDescription + retVal;
   }
   string vPreatableBeforeExt = tgtDescription.Substring(0, dotInd);
-  return tgtDescription.Replace(vPreatableBeforeExt, vPreatableBeforeExt + retVal);
+  return vPreatableBeforeExt + retVal + tgtDescription.Substring(dotInd);
 }
 
 public override DSWriteResultEnum PasteFile(Container destinationContainer, Byte[] binary2Paste, int binarySize, String fileName, Boolean canOverwrite, Boolean canRenameNew, Image sourceImage, Boolean isCutMoveOperation, IDataSource srcFileIDataSource, out Image pastedImage, out Image overWrittenImageNonAutoReflect, out String message, out Nullable<Guid> messageGuid)
@@ -901,6 +903,9 @@ public override DSWriteResultEnum PasteFile(Container destinationContainer, Byte
     uploadFileName = AppendRandomNumberWOutMd5(fileName);
   }
   pastedImage = this.DoPostOfImage(destinationContainer, binary2Paste, binarySize, uploadFileName);
+  // No image comes back when the login was cancelled, nothing was posted, or the posted photo is
+  // not a supported image; that is no success, and nothing is added to the cached list.
+  if (pastedImage == null) return DSWriteResultEnum.ERROR;
 
   // A synced container is the user root, where the upload goes to "/me/photos" rather than into an
   // album. The pasted image is therefore not reported back, and the caller gets a message instead.
@@ -1003,7 +1008,7 @@ public override void GetFileBinary(Image image, ref byte[] buffer, out int readB
   using (MemoryStream dataChunkStream = this.GetNetworkBinaryStream(url, (DateTime?)image.FileModifiedDate, null))
   {
     buffer = dataChunkStream.GetBuffer();
-    readBytesCount = buffer.Length;
+    readBytesCount = (int)dataChunkStream.Length;
   }
 }
 

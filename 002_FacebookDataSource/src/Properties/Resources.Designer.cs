@@ -18,7 +18,7 @@ namespace FacebookDataSource.Properties {
         private static global::System.Globalization.CultureInfo _resourceCulture;
 
         static Resources() {
-            Culture = global::System.Globalization.CultureInfo.CurrentCulture;
+            Culture = global::System.Globalization.CultureInfo.CurrentUICulture;
         }
 
 
