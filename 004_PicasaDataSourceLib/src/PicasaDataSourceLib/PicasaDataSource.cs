@@ -544,9 +544,9 @@ namespace PicasaDataSourceLib
                 resultString = albumNameEnritchedWithGAccID.Substring(0, indexOfPart);
             }
 
-            // queryLastIndex is measured on the input, while resultString is already shortened. If
-            // '?' lies past the cut, Substring throws.
-            if (queryLastIndex != -1)
+            // queryLastIndex is measured on the input, while resultString is already shortened; a
+            // '?' past the cut is already gone.
+            if (queryLastIndex != -1 && queryLastIndex < resultString.Length)
             {
                 resultString = resultString.Substring(0, queryLastIndex);
             }
@@ -674,9 +674,12 @@ namespace PicasaDataSourceLib
                 if (entry != null) entry.Delete();
             }
 
-            if (globalPicasaEntryCache.Contains(container.GetAlbumName()))
+            lock (globalPicasaEntryCache)
             {
-                globalPicasaEntryCache.Remove(container.GetAlbumName());
+                if (globalPicasaEntryCache.Contains(container.GetAlbumName()))
+                {
+                    globalPicasaEntryCache.Remove(container.GetAlbumName());
+                }
             }
         }
 
@@ -757,13 +760,14 @@ namespace PicasaDataSourceLib
 
             string fullSizeLoc = null;
             // When originals are wanted but the image still has a downsized URL, the full entry is
-            // loaded and its GetEntryId value is used as the download address.
+            // loaded and its GetEntryId value is used as the download address; without a cached full
+            // entry the downsized URL is used.
             if (this.DownloadOriginalsByDefault)
             {
                 if (!image.IsFullSizeOriginal)
                 {
                     CacheEntry picEntry = img.GetParentContainer().GetOrLoadFullImage(GetPicasaService(), img.GetFilepath(), false);
-                    fullSizeLoc = picEntry.GetEntryId();
+                    fullSizeLoc = picEntry != null ? picEntry.GetEntryId() : img.uri_FS();
                 }
                 else
                 {
@@ -776,9 +780,9 @@ namespace PicasaDataSourceLib
             }
             MemoryStream byMemStream = base.GetNetworkBinaryStream(fullSizeLoc, image.FileModifiedDate, null);
             // GetBuffer returns the whole internal array, which can be longer than the data
-            // written; readBytesCount takes that array length.
+            // written; readBytesCount takes the stream's length.
             buffer = byMemStream.GetBuffer();
-            readBytesCount = buffer.Length;
+            readBytesCount = (int)byMemStream.Length;
         }
 
         public override Melralor.Public.DataSource.DSWriteResultEnum PasteFile(Container destinationContainer, byte[] binary2Paste, int binarySize, string fileName, bool canOverwrite, bool canRenameNew, Image sourceImage, bool isCutMoveOperation, Melralor.Public.DataSource.IDataSource srcFileIDataSource, out Image pastedImage, out Image overWrittenImageNonAutoReflect, out string message, out Guid? messageGuid)
@@ -862,7 +866,7 @@ namespace PicasaDataSourceLib
                     message = global::PicasaDataSource.Properties.Resources.PicasaDataSource_PastedToRoot;
                     messageGuid = new Guid("B7360D67-D679-4A67-8CE8-7E8310863BA9");
                 }
-                else
+                else if (pastedImage != null) // null when the uploaded title is not a supported image
                 {
                     picasaContainer.GetImages().Add(pastedImage);
                 }
@@ -884,9 +888,7 @@ namespace PicasaDataSourceLib
             if (index == -1) return fileName + randomStr;
 
             string newName = fileName.Substring(0, index);
-            // Replace swaps every occurrence of the base name, not only the one before the
-            // extension.
-            return fileName.Replace(newName, newName + randomStr);
+            return newName + randomStr + fileName.Substring(index);
         }
 
         public override void GetSubCntsAndFiles(Container inputContainer, out Container[] containers, out Image[] files)
@@ -926,11 +928,14 @@ namespace PicasaDataSourceLib
             newCont.SetAlbumName(newAlbumAccessor.Id);
             newCont.SetPicasaEntry(entry);
 
-            if (globalPicasaEntryCache.Contains(newAlbumAccessor.Id))
+            lock (globalPicasaEntryCache)
             {
-                globalPicasaEntryCache.Remove(newAlbumAccessor.Id);
+                if (globalPicasaEntryCache.Contains(newAlbumAccessor.Id))
+                {
+                    globalPicasaEntryCache.Remove(newAlbumAccessor.Id);
+                }
+                globalPicasaEntryCache.Add(newAlbumAccessor.Id, entry);
             }
-            globalPicasaEntryCache.Add(newAlbumAccessor.Id, entry);
             return newCont;
         }
 
@@ -1012,11 +1017,14 @@ namespace PicasaDataSourceLib
                         // Dropping the service makes the next call build a new one and ask for
                         // credentials again instead of reusing the failing login.
                         picasaService = null;
-                        SimpleMessageBox msgBox = new SimpleMessageBox();
-                        msgBox.DataContext = global::PicasaDataSource.Properties.Resources.PicasaDataSource_AccountLocked + "\n" + global::PicasaDataSource.Properties.Resources.PicasaDataSource_UnlockAccount + "\n\n" + global::PicasaDataSource.Properties.Resources.PicasaDataSource_ErrorDetails + "\n" + captchaExc.Message;
-                        // The message box is shown on the application dispatcher because this
-                        // method may run on a worker thread.
-                        Application.Current.Dispatcher.Invoke(new ThreadStart(() => msgBox.ShowDialog()));
+                        // The message box is made and shown on the application dispatcher because
+                        // this method may run on a worker thread.
+                        Application.Current.Dispatcher.Invoke(new ThreadStart(delegate ()
+                        {
+                            SimpleMessageBox msgBox = new SimpleMessageBox();
+                            msgBox.DataContext = global::PicasaDataSource.Properties.Resources.PicasaDataSource_AccountLocked + "\n" + global::PicasaDataSource.Properties.Resources.PicasaDataSource_UnlockAccount + "\n\n" + global::PicasaDataSource.Properties.Resources.PicasaDataSource_ErrorDetails + "\n" + captchaExc.Message;
+                            msgBox.ShowDialog();
+                        }));
                     }
                     catch (InvalidCredentialsException icExc)
                     {
@@ -1125,8 +1133,12 @@ namespace PicasaDataSourceLib
 
                         // Remove-then-Add replaces the entry for the album id, because
                         // Hashtable.Add throws on a duplicate key.
-                        if (globalPicasaEntryCache.Contains(album.Id)) globalPicasaEntryCache.Remove(album.Id);
-                        globalPicasaEntryCache.Add(album.Id, entry);
+                        // The static cache is shared by every instance, so its writers take its lock.
+                        lock (globalPicasaEntryCache)
+                        {
+                            if (globalPicasaEntryCache.Contains(album.Id)) globalPicasaEntryCache.Remove(album.Id);
+                            globalPicasaEntryCache.Add(album.Id, entry);
+                        }
 
                         retCol.Add(addedCnt);
                     }
