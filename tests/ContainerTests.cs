@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Melralor.Common;
 using Melralor.Public.ContainerDomain;
 using Melralor.Public.Settings;
 using Xunit;
@@ -32,6 +33,15 @@ namespace Tests
 
             container.Settings = new ContainerSettings { virtualCntSeqId = 1 };
             Assert.Throws<ApplicationException>(() => container.Settings = new ContainerSettings { virtualCntSeqId = 2 });
+        }
+
+        [Fact]
+        public void OnlyPathsBelowTheDraggedFolderAreItsSubContainers()
+        {
+            var paths = new ContainerPathUtils();
+
+            Assert.True(paths.IsSecondCntSubContainerOfFirstCnt("F:/2016/Hyd", "F:/2016/hyd/Photoshoot"));
+            Assert.False(paths.IsSecondCntSubContainerOfFirstCnt("F:/2016/Hyd", "F:/2016/Hyderabad"));
         }
     }
 }

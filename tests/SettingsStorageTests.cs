@@ -1,12 +1,36 @@
+using System;
 using System.IO;
 using System.Threading;
+using System.Xml.Serialization;
 using Melralor.Diagnostics;
+using Melralor.Public.FileDomain;
 using Melralor.Public.Settings;
+using Melralor.Public.Settings.Storage;
 using Melralor.Settings.Storage;
 using Xunit;
 
 namespace Tests
 {
+    public class PhotoSettings
+    {
+        private FlashMode flashField;
+        private bool flashFieldSpecified;
+        private DateTime takenField;
+        private bool takenFieldSpecified;
+
+        public FlashMode flash { get { return flashField; } set { flashField = value; } }
+        [XmlIgnore]
+        public bool flashSpecified { get { return flashFieldSpecified; } set { flashFieldSpecified = value; } }
+        public DateTime taken { get { return takenField; } set { takenField = value; } }
+        [XmlIgnore]
+        public bool takenSpecified { get { return takenFieldSpecified; } set { takenFieldSpecified = value; } }
+    }
+
+    public class PhotoSettingsStore : SettingsStorageManagerBase<PhotoSettings>
+    {
+        public PhotoSettingsStore(string settingsFileLocation) : base(settingsFileLocation) { }
+    }
+
     [Collection("Debug log")]
     public class SettingsStorageTests
     {
@@ -35,6 +59,19 @@ namespace Tests
             Assert.Equal(3, loadedChild.virtualCntSeqId);
             Assert.True(loadedChild.isVirtualContainer);
             Assert.Empty(loaded.ImgProcessingSettings.FilterDefinitions);
+        }
+
+        [Fact]
+        public void EnumAndDateValuesAreStoredWithTheirSpecifiedFlags()
+        {
+            var store = new PhotoSettingsStore(NewManager().SettingsFileLocation);
+            var taken = new DateTime(2016, 3, 5, 10, 15, 0);
+            store.StoreSettings(new PhotoSettings { flash = FlashMode.FlashDidNotFire, taken = taken }, true);
+
+            PhotoSettings loaded = store.LoadSettings();
+
+            Assert.Equal(FlashMode.FlashDidNotFire, loaded.flash);
+            Assert.Equal(taken, loaded.taken);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
+using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
 using FacebookDataSource;
 using Melralor.Diagnostics;
+using Melralor.Public.Threading;
 
 namespace PluginHost
 {
@@ -9,6 +11,9 @@ namespace PluginHost
     {
         protected override void OnStartup(StartupEventArgs e)
         {
+            // The plug-ins' error lists raise their changes through the GUI thread's context.
+            ThreadSynchroHelper.GUIThread = Thread.CurrentThread;
+            ThreadSynchroHelper.GUIThreadSynchroContext = SynchronizationContext.Current;
             FacebookDS.AssureRequiredDirs();
             PicasaDataSourceLib.PicasaDataSource.AssureRequiredDirs();
             base.OnStartup(e);

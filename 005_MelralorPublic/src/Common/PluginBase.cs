@@ -147,8 +147,11 @@ namespace Melralor.Public.Common
             {
                 pictogramIcon = new BitmapImage();
                 pictogramIcon.BeginInit();
+                // Loaded whole at EndInit, so the stream can be closed at once.
+                pictogramIcon.CacheOption = BitmapCacheOption.OnLoad;
                 pictogramIcon.StreamSource = stream;
                 pictogramIcon.EndInit();
+                stream.Dispose();
                 // Freezing makes the image read-only and usable from threads other than the one
                 // that created it.
                 pictogramIcon.Freeze();

@@ -153,9 +153,12 @@ namespace Melralor.Public.ContainerDomain
         private string CalculateSHA1(string text, Encoding enc)
         {
             byte[] buffer = enc.GetBytes(text);
-            SHA1CryptoServiceProvider cryptoTransformSHA1 = new SHA1CryptoServiceProvider();
-            string hash = BitConverter.ToString(
-                cryptoTransformSHA1.ComputeHash(buffer)).Replace("-", "");
+            string hash;
+            using (SHA1CryptoServiceProvider cryptoTransformSHA1 = new SHA1CryptoServiceProvider())
+            {
+                hash = BitConverter.ToString(
+                    cryptoTransformSHA1.ComputeHash(buffer)).Replace("-", "");
+            }
 
             // Keeps the first 10 of the 40 hex characters of SHA-1, which is short, so collisions
             // are possible in principle.

@@ -600,28 +600,31 @@ namespace Melralor.Public.DataSource
 		public string GetDBFileGlobalRepositoryPath(string containerAbsoluteLocation)
 		{
 			return GetDBGlobalRepositoryPath()
-				 + "\\" + CalculateSHA1(containerAbsoluteLocation, Encoding.ASCII) + ".bin";
+				 + "\\" + CalculateSHA1(containerAbsoluteLocation, Encoding.UTF8) + ".bin";
 		}
 
 		/// <summary>
 		/// The file name is the 40-character uppercase hex SHA-1 of the path, with dashes removed.
 		/// Hashing is case-sensitive, so "C:\Pics" and "c:\pics" map to different files.
-		/// Encoding.ASCII turns each non-ASCII character into '?' before hashing.
+		/// The path is hashed as UTF-8, so paths that differ only in non-ASCII characters get their own
+		/// files.
 		/// </summary>
 		protected string GetSettingsFileGlobalRepositoryPath(string containerAbsoluteLocation)
 		{
             return GetSettingsGlobalRepositoryPath()
-                + "\\" + CalculateSHA1(containerAbsoluteLocation, Encoding.ASCII) + ".xml";
+                + "\\" + CalculateSHA1(containerAbsoluteLocation, Encoding.UTF8) + ".xml";
 		}
 
 		private string CalculateSHA1(string text, Encoding enc)
 		{
 			byte[] buffer = enc.GetBytes(text);
-			SHA1CryptoServiceProvider cryptoTransformSHA1 =
-				new SHA1CryptoServiceProvider();
-			string hash = BitConverter.ToString(
-				cryptoTransformSHA1.ComputeHash(buffer)).Replace("-", "");
-			return hash;
+			using (SHA1CryptoServiceProvider cryptoTransformSHA1 =
+				new SHA1CryptoServiceProvider())
+			{
+				string hash = BitConverter.ToString(
+					cryptoTransformSHA1.ComputeHash(buffer)).Replace("-", "");
+				return hash;
+			}
 		}
 
 		public virtual IContainerSettingsStorageManager GetSettingsStorageManager()

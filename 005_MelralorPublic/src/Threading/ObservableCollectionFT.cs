@@ -37,8 +37,8 @@ namespace Melralor.Public.Threading
 
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            // On the creating thread the event is raised at once, with no trip through the
-            // context.
+            // On the thread whose context was installed the event is raised at once, with no trip
+            // through the context.
             if(this.creationThread == Thread.CurrentThread)
             {
                 OnCollectionChangedInternal(e);
@@ -86,7 +86,8 @@ namespace Melralor.Public.Threading
                 this.creationSyncContext = SynchronizationContext.Current;
             }
 
-            this.creationThread = Thread.CurrentThread;
+            // Off the GUI thread the GUI context is installed, so only the GUI thread may skip it.
+            this.creationThread = ThreadSynchroHelper.GUIThread;
 
             if (this.creationSyncContext == null)
             {

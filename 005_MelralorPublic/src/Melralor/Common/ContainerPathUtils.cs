@@ -79,14 +79,13 @@ namespace Melralor.Common
 		///</summary>
 		public bool IsSecondCntSubContainerOfFirstCnt(string sourcePath, string destinationPath)
 		{
-			// Case-insensitive substring test after trimming spaces and slashes; because it is a
-			// substring match, equal paths also return true, and so does "F:/2016/Hyd" against
-			// "F:/2016/Hyderabad".
+			// Case-insensitive path-prefix test after trimming spaces and slashes; equal paths also
+			// return true, while "F:/2016/Hyd" against "F:/2016/Hyderabad" does not.
 			char[] charArr = { ' ', '/', '\\'};
 			sourcePath = sourcePath.ToLower().Trim(charArr);
 			destinationPath = destinationPath.ToLower().Trim(charArr);
 
-			if (destinationPath.IndexOf(sourcePath) != -1)
+			if (destinationPath == sourcePath || destinationPath.StartsWith(sourcePath + "/") || destinationPath.StartsWith(sourcePath + "\\"))
 			{
 				return true;
 			}

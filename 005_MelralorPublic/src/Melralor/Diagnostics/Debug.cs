@@ -85,7 +85,7 @@ namespace Melralor.Diagnostics
 
         public static string GeneratedTextRaw
         {
-            get { return sBuilder.ToString(); }
+            get { lock (typeof(Debug)) return sBuilder.ToString(); }
         }
 
         public static void WriteLine(string text)

@@ -227,6 +227,12 @@ namespace Melralor.Public.Settings.Storage
                 return false;
             }
 
+            // Enums, Double, Int64 and DateTime values count when they differ from their type's default.
+            if (nonNullCandidate is Enum || nonNullCandidate is double || nonNullCandidate is long || nonNullCandidate is DateTime)
+            {
+                return !nonNullCandidate.Equals(Activator.CreateInstance(nonNullCandidate.GetType()));
+            }
+
             String typeName = nonNullCandidate.GetType().Name;
             switch (typeName)
             {

@@ -16,7 +16,7 @@ namespace ZenviMex.Properties {
         private static object _internalSyncObject;
         private static global::System.Globalization.CultureInfo _resourceCulture;
         static Resources() {
-            _resourceCulture = global::System.Globalization.CultureInfo.CurrentCulture;
+            _resourceCulture = global::System.Globalization.CultureInfo.CurrentUICulture;
         }
         
         public Resources() {
