@@ -129,7 +129,7 @@ namespace RDSBase
             {
                 // Waits up to 60 s. On timeout, or when the download failed and the key is gone,
                 // this returns null and the caller downloads the file itself.
-                bool getSignal = manResetEvent.WaitOne(MAXIMUM_WAIT_FOR_CACHE_DOWNLOAD_MILIS);
+                bool getSignal = manResetEvent.WaitOne(MAXIMUM_WAIT_FOR_CACHE_DOWNLOAD_MILLIS);
                 // if we got signal, try again to get binary file:
                 if (getSignal)
                 {
@@ -187,21 +187,21 @@ namespace RDSBase
                 this.webBinaryCache.MarkImminentBinaryAvailability(cacheKey);
             }
             Stream strm = null;
-            HttpWebResponse tdWress = null;
+            HttpWebResponse response = null;
             try
             {
-                HttpWebRequest tdWreq = (HttpWebRequest)WebRequest.Create(url);
-                tdWress = (HttpWebResponse)tdWreq.GetResponse();
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+                response = (HttpWebResponse)request.GetResponse();
                 int streamSize = 0;
                 // ContentLength is -1 when the server sends no length. The read then runs up to
                 // the 20 MB cap and stops early when the stream ends. A declared 30 MB body is cut
                 // to 20971520 bytes.
-                if (tdWress.ContentLength > 0)
-                    streamSize = (int)Math.Min(tdWress.ContentLength, (long)MAXIMUM_BINARY_FILE_LENGHT);
+                if (response.ContentLength > 0)
+                    streamSize = (int)Math.Min(response.ContentLength, MAXIMUM_BINARY_FILE_LENGTH);
                 else
-                    streamSize = MAXIMUM_BINARY_FILE_LENGHT;
+                    streamSize = MAXIMUM_BINARY_FILE_LENGTH;
 
-                strm = tdWress.GetResponseStream();
+                strm = response.GetResponseStream();
 
                 bytes = ReadNumberOfBytesFromNetworkStream(strm, streamSize, iProgress);
 
@@ -224,7 +224,7 @@ namespace RDSBase
                     this.webBinaryCache.UnmarkImminentBinaryAvailability(cacheKey);
                 }
                 if (strm != null) strm.Close();
-                if (tdWress != null) tdWress.Close();
+                if (response != null) response.Close();
             }
         }
 
@@ -283,8 +283,8 @@ namespace RDSBase
         }
         #endregion
         private const int NETWORK_BUFFER_SIZE = 8192; // default network buffer size
-        private const int MAXIMUM_BINARY_FILE_LENGHT = 20971520; // limit to 20 MB
-        private const int MAXIMUM_WAIT_FOR_CACHE_DOWNLOAD_MILIS = 60000; // when file is being downloaded we can wait for a specified number of milis (60s)
+        private const int MAXIMUM_BINARY_FILE_LENGTH = 20971520; // limit to 20 MB
+        private const int MAXIMUM_WAIT_FOR_CACHE_DOWNLOAD_MILLIS = 60000; // when file is being downloaded we can wait for a specified number of milis (60s)
 
         private const int kilo = 1024;
     }
@@ -374,9 +374,9 @@ namespace RDSBase
         /// shared by all waiters, created by the first waiter. Unknown keys give null with no
         /// event.
         /// </summary>
-        public byte[] GetBinaryFromCache(String key, out ManualResetEvent manResetevent)
+        public byte[] GetBinaryFromCache(String key, out ManualResetEvent manResetEvent)
         {
-            manResetevent = null;
+            manResetEvent = null;
             if (this.cacheDictionary.ContainsKey(key))
             {
                 return this.cacheDictionary[key];
@@ -385,13 +385,13 @@ namespace RDSBase
             {
                 if (this.lockDictionary.ContainsKey(key))
                 {
-                    manResetevent = this.lockDictionary[key];
+                    manResetEvent = this.lockDictionary[key];
                     return null;
                 }
                 else
                 {
-                    manResetevent = new ManualResetEvent(false);
-                    this.lockDictionary.Add(key, manResetevent);
+                    manResetEvent = new ManualResetEvent(false);
+                    this.lockDictionary.Add(key, manResetEvent);
                     return null;
                 }
             }
