@@ -79,7 +79,7 @@ public String FacebookRootUserId
 {
   get
   {
-    if (_rootUserId == null) _FacebookRootUserId();
+    if (_rootUserId == null) LoadRootUserInfo();
     return _rootUserId;
   }
 }
@@ -97,13 +97,13 @@ public Boolean RememberMe
 
 private String GetRootGalleriesId()
 {
-  if (_rootGalleriesId == null) _FacebookRootUserId();
+  if (_rootGalleriesId == null) LoadRootUserInfo();
   return _rootGalleriesId;
 }
 
-private string _Root_UserName()
+private string GetRootUserName()
 {
-  if (_rootUserName == null) _FacebookRootUserId();
+  if (_rootUserName == null) LoadRootUserInfo();
   return _rootUserName;
 }
 
@@ -114,7 +114,7 @@ public override Container GetSubContainerShallow(Container cnt, String subContai
   IList<Container> subCnts = this.GetSubContainers(cnt, false);
   foreach (Container loopCnt in subCnts)
   {
-    if (AreSimilar(((FacebookContainer)loopCnt).DisplayName, subContainerName))    return loopCnt;
+    if (AreSimilar(loopCnt.DisplayName, subContainerName))    return loopCnt;
   }
   return null;
 }
@@ -129,9 +129,9 @@ protected override void GetPropertyNames2Store(List<String> namesCollection)
 /// Fills id, profile link and display name from a single "/me" call. If login fails, all three stay
 /// null, and the getters that call this return null.
 /// </summary>
-private void _FacebookRootUserId()
+private void LoadRootUserInfo()
 {
-  FacebookClient fb = _getFb();
+  FacebookClient fb = GetFacebookClient();
   if (fb == null) return;
   IDictionary<string, object> me = (IDictionary<string, object>) fb.Get("/me");
   String loggedInId = me[ "id" ] as string;
@@ -142,14 +142,14 @@ private void _FacebookRootUserId()
   _rootUserName = loggedInUserName;
 }
 
-private FacebookContainer _rootContainerCache()
+private FacebookContainer GetCachedRootContainer()
 {
     if (_rootContainer == null) _rootContainer = this.GetRootContainerShallow() as FacebookContainer;
   return _rootContainer;
 }
 
 // lazy loader
-private FacebookClient _getFb()
+private FacebookClient GetFacebookClient()
 {
   // UI methods must run on the Windows Presentation Foundation (WPF) dispatcher thread
   if (_fb == null && _areFBAuthorized)
@@ -164,16 +164,16 @@ private FacebookClient _getFb()
       // kept for the non-remembering dialog.
       if (this.RememberMe)
       {
-        FacebookLoginDialog fbWPFDialog = new FacebookLoginDialog(ICON_NAME_W_EXT /*icon*/, FacebookPermissions);
-        fbWPFDialog.StartPosition = FormStartPosition.CenterParent;
-        fbWPFDialog.ShowDialog();
-        oAuthResult = fbWPFDialog.FacebookOAuthResult;
+        FacebookLoginDialog fbLoginDialog = new FacebookLoginDialog(ICON_NAME_W_EXT /*icon*/, FacebookPermissions);
+        fbLoginDialog.StartPosition = FormStartPosition.CenterParent;
+        fbLoginDialog.ShowDialog();
+        oAuthResult = fbLoginDialog.FacebookOAuthResult;
       }
       else
       {
-        FacebookLoginDialog fbWPFDialog = new FacebookLoginDialog(ICON_NAME_W_EXT /*icon*/, FacebookPermissions, true);
-        fbWPFDialog.ShowDialog();
-        oAuthResult = fbWPFDialog.FacebookOAuthResult;
+        FacebookLoginDialog fbLoginDialog = new FacebookLoginDialog(ICON_NAME_W_EXT /*icon*/, FacebookPermissions, true);
+        fbLoginDialog.ShowDialog();
+        oAuthResult = fbLoginDialog.FacebookOAuthResult;
       }
                                             
       // A client is created only on a successful OAuth result; a dialog closed without a result
@@ -189,7 +189,7 @@ private FacebookClient _getFb()
           FBErrorDescr = oAuthResult.ErrorDescription;
           System.Windows.MessageBox.Show( FBErrorDescr );
         }
-        // While this flag is false, every _getFb call returns null at once without a dialog. A
+        // While this flag is false, every GetFacebookClient call returns null at once without a dialog. A
         // background thread sets it back after 5000 ms, so the next folder or file request offers
         // the login again instead of repeatedly popping dialogs.
         _areFBAuthorized = false;
@@ -286,7 +286,7 @@ public override IList<Container> GetSubContainers(Container container, Boolean i
   // special case for root folder
   if (fbContainer.GetContainerType() == FacebookCntTypeEnum.UserFolder)
   {
-    FacebookClient fbClient = _getFb();
+    FacebookClient fbClient = GetFacebookClient();
     if (fbClient == null) return subContainers;
     String rootAlbumsUserName = fbContainer.GetFolderName();
     #region Friends
@@ -304,8 +304,7 @@ public override IList<Container> GetSubContainers(Container container, Boolean i
     // derives from.
     friends.SetRootPath(fbContainer.GetRootPath() + SUBFOLDER_FRIENDS_SUFIX);
     friends.SetFolderName(rootAlbumsUserName);
-    FacebookContainer loopCnt = friends;
-    subContainers.Add(loopCnt);
+    subContainers.Add(friends);
     }
     #endregion Friends
     #region Albums
@@ -337,9 +336,8 @@ public override IList<Container> GetSubContainers(Container container, Boolean i
       // The folder name records the album owner; PasteContainer compares it with the logged-in id
       // to refuse writes into someone else's albums.
       newContainer.SetFolderName(rootAlbumsUserName);
-      FacebookContainer loopCnt = newContainer;
-      loopCnt.SubContainers = new List<Container>();
-      subContainers.Add(loopCnt);
+      newContainer.SubContainers = new List<Container>();
+      subContainers.Add(newContainer);
       }
       catch( Exception )
       {
@@ -351,7 +349,7 @@ public override IList<Container> GetSubContainers(Container container, Boolean i
   }
   else if (fbContainer.GetContainerType() == FacebookCntTypeEnum.FriendsHub)
   {
-    FacebookClient fbClient = _getFb();
+    FacebookClient fbClient = GetFacebookClient();
     if (fbClient == null) return subContainers;
     String ownerOfAlbum = fbContainer.GetFolderName();
     try
@@ -375,8 +373,7 @@ public override IList<Container> GetSubContainers(Container container, Boolean i
         newContainer.SetContainerType(FacebookCntTypeEnum.UserFolder);
         newContainer.SetRootPath(userId);
         newContainer.SetFolderName(userId);
-        FacebookContainer loopCnt = newContainer;
-        subContainers.Add(loopCnt);
+        subContainers.Add(newContainer);
       }
       catch (Exception) {}
     }
@@ -459,7 +456,7 @@ public override IList<Image> GetContainerFiles(Container container)
 
   if (fbContainer.GetContainerType() == FacebookCntTypeEnum.Gallery)
   {
-    FacebookClient fbClient = _getFb();
+    FacebookClient fbClient = GetFacebookClient();
     if (fbClient == null) return retImages; // silent nothing to waste user time with dialog boxes
 
     String albumId = fbContainer.GetRootPath();
@@ -518,7 +515,7 @@ private Image InitializeFbImage(IDictionary<string, object> containerValues, Fac
   int bigImgHeight = 720;
   int bigImgWidth = 480;
 
-  string folllSizeLoc = null;
+  string thumbnailLoc = null;
   string displayLoc = null;
 
   // Photo entries carry an "images" array, usually of three sizes, sorted by height in descending
@@ -529,16 +526,16 @@ private Image InitializeFbImage(IDictionary<string, object> containerValues, Fac
   {
     int lastIndex = imagesArray.Count - 1;
     // sorted DESC by height
-    IDictionary<string, object> imageValues = ((List<object>)imagesArray)[Math.Min(2, lastIndex)] as IDictionary<string, object>;// lowest res image
-    folllSizeLoc = imageValues["source"] as string;
+    IDictionary<string, object> imageValues = imagesArray[Math.Min(2, lastIndex)] as IDictionary<string, object>;// lowest res image
+    thumbnailLoc = imageValues["source"] as string;
     int lowImgHeight = Convert.ToInt32(imageValues["height"]);
 
-    IDictionary<string, object> imageValues1 = ((List<object>)imagesArray)[Math.Min(1, lastIndex)] as IDictionary<string, object>;// middle res image
+    IDictionary<string, object> imageValues1 = imagesArray[Math.Min(1, lastIndex)] as IDictionary<string, object>;// middle res image
     displayLoc = imageValues1["source"] as string;
     bigImgHeight = Convert.ToInt32(imageValues1["height"]);
     bigImgWidth = Convert.ToInt32(imageValues1["width"]);
 
-    IDictionary<string, object> imageValues0 = ((List<object>)imagesArray)[0] as IDictionary<string, object>;// highest res image
+    IDictionary<string, object> imageValues0 = imagesArray[0] as IDictionary<string, object>;// highest res image
     srcLink = imageValues0["source"] as string;
     origImgHeight = Convert.ToInt32(imageValues0["height"]);
     origImgWidth = Convert.ToInt32(imageValues0["width"]);
@@ -549,7 +546,7 @@ private Image InitializeFbImage(IDictionary<string, object> containerValues, Fac
     if (lowImgHeight < 150)
     {
       lowImgHeight = bigImgHeight;
-      folllSizeLoc = displayLoc;
+      thumbnailLoc = displayLoc;
     }
     // lowImgHeight was just raised to the middle height, so this applies only when the middle size
     // is also under 150 px and the original is under 400 px; the original itself is then used as
@@ -557,7 +554,7 @@ private Image InitializeFbImage(IDictionary<string, object> containerValues, Fac
     if (lowImgHeight < 150 && origImgHeight < 400)
     {
       lowImgHeight = origImgHeight;
-      folllSizeLoc = srcLink;
+      thumbnailLoc = srcLink;
     }
     // DownloadOriginalsByDefault is set to true in the constructor, so with the defaults the
     // display URL is always the largest size. Otherwise the largest is used only when the middle
@@ -575,12 +572,11 @@ private Image InitializeFbImage(IDictionary<string, object> containerValues, Fac
   string fileExtWithDot = FileFormatManager.GetGenericFileNameExtensionWLD(srcLink);
   string fileNameToUse = srcId + fileExtWithDot;
   bool isSupportedImg = FileFormatManager.IsFileASupportedImage(fileNameToUse);
-  bool isSup = isSupportedImg;
-  if (isSup)
+  if (isSupportedImg)
   {
     string dir = fbContainer.AbsoluteLocation;
     FacebookImage fbImg = new FacebookImage(fileNameToUse, srcPageLink, dir, 
-      albumLoc, srcLink, folllSizeLoc, srcId, albumId, fbContainer); 
+      albumLoc, srcLink, thumbnailLoc, srcId, albumId, fbContainer); 
     fbImg.FileModifiedDate = dtTime;
     fbImg.SetExifBridge(new ExifMetadataBridge());
     fbImg.GetExifBridge().Width = (uint) bigImgWidth;
@@ -605,8 +601,8 @@ public override String GetFullSizeImgDescrString(Image image, Container containe
   if (fbImage != null)
   {
     // Megapixels are width times height divided by one million; 2048 by 1536 gives 3.145728.
-    decimal ra = Convert.ToDecimal(decimal.Multiply(fbImage.GetWidth(), fbImage.GetHeight())) / 1000000.00m;
-    String megaPixels = String.Format("{0} {1}", ra, Resources.PX);
+    decimal megaPixelCount = decimal.Multiply(fbImage.GetWidth(), fbImage.GetHeight()) / 1000000.00m;
+    String megaPixels = String.Format("{0} {1}", megaPixelCount, Resources.PX);
     return String.Format(Resources.OriginalSize, fbImage.GetWidth(), fbImage.GetHeight(), megaPixels);
   }
   return String.Empty;
@@ -679,9 +675,9 @@ public override void SwitchToFullsize(Container container, Image image)
   FacebookImage fbImage = image as FacebookImage;
   if (fbImage != null)
   {
-    ExifMetadataBridge weMB = this.ReadMetadataNoStream(image);
-    weMB.Width = (uint)fbImage.GetWidth();
-    weMB.Height = (uint)fbImage.GetHeight();
+    ExifMetadataBridge exifBridge = this.ReadMetadataNoStream(image);
+    exifBridge.Width = (uint)fbImage.GetWidth();
+    exifBridge.Height = (uint)fbImage.GetHeight();
   }
   image.IsFullSizeOriginal = true;
 }
@@ -801,11 +797,11 @@ public override DSWriteResultEnum PasteContainer(Container destinationContainer,
   message = null;
   messageGuid = null;
 
-  FacebookContainer fbDestainationContainer = destinationContainer as FacebookContainer;
-  if (fbDestainationContainer == null) return DSWriteResultEnum.ERROR;
+  FacebookContainer fbDestinationContainer = destinationContainer as FacebookContainer;
+  if (fbDestinationContainer == null) return DSWriteResultEnum.ERROR;
   // Albums can be created only for the logged-in user. Any destination whose folder name differs
   // from the root id, such as a friend's folder, is refused with a message.
-  if( fbDestainationContainer.GetFolderName() != this._rootUserId )
+  if( fbDestinationContainer.GetFolderName() != this._rootUserId )
   {
     messageGuid = new Guid(SubscriberMsgGUID.CANNOT_PASTE_FB_CNT);
     message = Properties.Resources.CannotPasteToSomeoneElse;
@@ -813,16 +809,16 @@ public override DSWriteResultEnum PasteContainer(Container destinationContainer,
   }
   // Albums cannot nest, so a paste onto a gallery or the friends hub is redirected to the user's
   // root folder. The message is still filled in, and the result stays Success.
-  if (fbDestainationContainer.GetContainerType() == FacebookCntTypeEnum.Gallery || fbDestainationContainer.GetContainerType() == FacebookCntTypeEnum.FriendsHub)
+  if (fbDestinationContainer.GetContainerType() == FacebookCntTypeEnum.Gallery || fbDestinationContainer.GetContainerType() == FacebookCntTypeEnum.FriendsHub)
   {
-    destinationContainer = this._rootContainerCache();
+    destinationContainer = this.GetCachedRootContainer();
     messageGuid = new Guid( SubscriberMsgGUID.CANNOT_PASTE_NESTED_INTO_FB  );
     message = Properties.Resources.CannotNestContainers ;
   }
 
   // Name clashes are checked against the user's top level albums, since every album is created
   // there regardless of the requested parent.
-  IList<Container> subCntsOfUserFolder = this.GetSubContainers(this._rootContainerCache(), false);
+  IList<Container> subCntsOfUserFolder = this.GetSubContainers(this.GetCachedRootContainer(), false);
   Container existingSubCnt = subCntsOfUserFolder.Where(cnt => cnt.DisplayName == newContainerName).FirstOrDefault();
 
   if (existingSubCnt == null)
@@ -862,8 +858,8 @@ private string AppendRandomNumberWOutMd5(string tgtDescription)
   {
       return tgtDescription + retVal;
   }
-  string vPreatableBeforeExt = tgtDescription.Substring(0, dotInd);
-  return vPreatableBeforeExt + retVal + tgtDescription.Substring(dotInd);
+  string nameBeforeExt = tgtDescription.Substring(0, dotInd);
+  return nameBeforeExt + retVal + tgtDescription.Substring(dotInd);
 }
 
 public override DSWriteResultEnum PasteFile(Container destinationContainer, Byte[] binary2Paste, int binarySize, String fileName, Boolean canOverwrite, Boolean canRenameNew, Image sourceImage, Boolean isCutMoveOperation, IDataSource srcFileIDataSource, out Image pastedImage, out Image overWrittenImageNonAutoReflect, out String message, out Nullable<Guid> messageGuid)
@@ -931,7 +927,7 @@ private Image DoPostOfImage(Container Galerie, Byte[] inputImageBinary, int size
 {
   FacebookContainer fbGallery = Galerie as FacebookContainer;
   if (fbGallery == null) return null;
-  FacebookClient fb = _getFb();
+  FacebookClient fb = GetFacebookClient();
   if (fb == null) return null;
 
   // Only the first size bytes of the input are sent; the input buffer may be larger than the
@@ -947,8 +943,7 @@ private Image DoPostOfImage(Container Galerie, Byte[] inputImageBinary, int size
       // The uploaded photo is read back by its id so it is listed with the same URLs and sizes as
       // photos already in the album.
       object resultValues = fb.Get(postedImageId);
-      Image retImage = InitializeFbImage(resultValues as IDictionary<string, object>, fbGallery);
-      return retImage;
+      return InitializeFbImage(resultValues as IDictionary<string, object>, fbGallery);
   }
   return null;
 }
@@ -957,7 +952,7 @@ private string InternalDoPostOfImage(string Galerie, String fileName, Byte[] fbI
   #region Upload image
 
   // Do the upload
-    FacebookClient fb = _getFb();
+    FacebookClient fb = GetFacebookClient();
     if (fb == null) return null;
 
     string mimeForFile = FileFormatManager.GetMIME( fileName );
@@ -977,12 +972,10 @@ private string InternalDoPostOfImage(string Galerie, String fileName, Byte[] fbI
 
     object ret = fb.Post(String.Format("/{0}/photos", Galerie == null ? "me" : Galerie), postParameters);
 
-    IDictionary<string, object> jRet = (IDictionary<string, object>) ret;
-    IDictionary<string, object> retDict = jRet as IDictionary<string, object>;
+    IDictionary<string, object> retDict = ret as IDictionary<string, object>;
     if( retDict != null )
     {
-      String postedImageId = retDict["id"] as string;
-      return postedImageId;
+      return retDict["id"] as string;
     }
     return null;
 
@@ -1003,9 +996,9 @@ public override void GetFileBinary(Image image, ref byte[] buffer, out int readB
   }
   else
   {
-    url = fbImage.GetThumbnailUrl();
+    url = fbImage.GetOriginalUrl();
   }
-  using (MemoryStream dataChunkStream = this.GetNetworkBinaryStream(url, (DateTime?)image.FileModifiedDate, null))
+  using (MemoryStream dataChunkStream = this.GetNetworkBinaryStream(url, image.FileModifiedDate, null))
   {
     buffer = dataChunkStream.GetBuffer();
     readBytesCount = (int)dataChunkStream.Length;
@@ -1045,7 +1038,7 @@ public override void DeleteFile(Image image)
 /// </summary>
 private String InternalDoPostOfFBAlbum(String albumName)
 {
-  FacebookClient fb = _getFb();
+  FacebookClient fb = GetFacebookClient();
   if (fb == null) return null;
   var postParameters = new Dictionary<string, object>
   {
@@ -1057,7 +1050,7 @@ private String InternalDoPostOfFBAlbum(String albumName)
 
 public override Container CreateContainer(Container parentContainer, String newContainerName)
 {
-  FacebookClient fb = _getFb();
+  FacebookClient fb = GetFacebookClient();
   if (fb == null) return null;
   // The new album is queried right after creation, and its id, name and link build the returned
   // gallery container.
@@ -1101,7 +1094,7 @@ public override Stream GetImageBinaryStream(Image image, IProgressable iProgress
   // With DownloadOriginalsByDefault set, the URL is chosen as for an image already at full size.
   if (image.IsFullSizeOriginal || this.DownloadOriginalsByDefault)
   {
-    readLoc = fbImage.GetThumbnailUrl();
+    readLoc = fbImage.GetOriginalUrl();
   }
   else
   {
@@ -1127,7 +1120,7 @@ public override Stream GetThumbnailBinaryStream(Image image)
 
   try
   {
-    return this.GetNetworkBinaryStream(fbImage.GetImageId(), fbImage.FileModifiedDate, null);
+    return this.GetNetworkBinaryStream(fbImage.GetThumbnailUrl(), fbImage.FileModifiedDate, null);
   }
   catch (Exception exc)
   {

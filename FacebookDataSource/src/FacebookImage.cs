@@ -15,34 +15,26 @@ namespace FacebookDataSource
         private FacebookContainer facebookOwningContainer;
         [NonSerialized]
         private ExifMetadataBridge metaBridge;
-        private string imageId;
         private string thumbnailUrl;
+        private string originalUrl;
         private string fullUrl;
-        private string caption;
-        private string albumName;
+        private string photoId;
+        private string albumId;
         private int width;
         private int height;
         /// <summary>
         /// fullUrl, width and height are not set here; they stay null and 0 until their setters are
         /// called.
         /// </summary>
-        public FacebookImage(String fileName, String pathInDataSource, String imageCategoryAsString, string featuredType,
-                string thumbnailUrl, string imageId, string caption, string albumName, FacebookContainer owningContainer)
-            : base(fileName, pathInDataSource, imageCategoryAsString, featuredType)
+        public FacebookImage(String fileName, String absoluteLocation, String containerLocation, string containerHash,
+                string originalUrl, string thumbnailUrl, string photoId, string albumId, FacebookContainer owningContainer)
+            : base(fileName, absoluteLocation, containerLocation, containerHash)
         {
-            this.SetImageId(imageId);
             this.SetThumbnailUrl(thumbnailUrl);
-            this.SetCaption(caption);
-            this.SetAlbumName(albumName);
+            this.SetOriginalUrl(originalUrl);
+            this.SetPhotoId(photoId);
+            this.SetAlbumId(albumId);
             this.SetOwningContainer(owningContainer);
-        }
-        public string GetImageId()
-        {
-            return this.imageId;
-        }
-        public void SetImageId(string value)
-        {
-            this.imageId = value;
         }
         public string GetThumbnailUrl()
         {
@@ -52,6 +44,14 @@ namespace FacebookDataSource
         {
             this.thumbnailUrl = value;
         }
+        public string GetOriginalUrl()
+        {
+            return this.originalUrl;
+        }
+        public void SetOriginalUrl(string value)
+        {
+            this.originalUrl = value;
+        }
         public string GetFullUrl()
         {
             return this.fullUrl;
@@ -60,21 +60,21 @@ namespace FacebookDataSource
         {
             this.fullUrl = value;
         }
-        public string GetCaption()
+        public string GetPhotoId()
         {
-            return this.caption;
+            return this.photoId;
         }
-        public void SetCaption(string value)
+        public void SetPhotoId(string value)
         {
-            this.caption = value;
+            this.photoId = value;
         }
-        public string GetAlbumName()
+        public string GetAlbumId()
         {
-            return this.albumName;
+            return this.albumId;
         }
-        public void SetAlbumName(string value)
+        public void SetAlbumId(string value)
         {
-            this.albumName = value;
+            this.albumId = value;
         }
         public int GetWidth()
         {

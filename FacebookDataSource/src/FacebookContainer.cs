@@ -31,7 +31,7 @@ namespace FacebookDataSource
 
 		private string root_path;
 
-		public FacebookContainer(string cntID, string owner) : base(cntID, owner)
+		public FacebookContainer(string displayName, string parentHierarchyPath) : base(displayName, parentHierarchyPath)
 		{
 		}
 

@@ -22,7 +22,6 @@ namespace FacebookDataSource
             ds.StorePropertiesAsKeyValueCollection(dict);
             FacebookDS fbDs = new FacebookDS();
             fbDs.InitializeFromKeyValueCollection(dict);
-            string serverUri = fbDs.SourceURI;
             this.DataContext = fbDs;
         }
         public bool SupportsPreview
@@ -33,8 +32,7 @@ namespace FacebookDataSource
         {
             // Returns null if the DataContext was never set to a FacebookDS, for example before
             // InitializeGUIFromPluginData has run.
-            FacebookDS ds = this.DataContext as FacebookDS;
-            return ds;
+            return this.DataContext as FacebookDS;
         }
         public System.Windows.Controls.Control GetDefinitionGUI()
         {
