@@ -18,9 +18,7 @@ namespace RadialSoftenLib
 
         public static System.Drawing.Color ConvertWPFColor2GDI(System.Windows.Media.Color wpfColor)
         {
-            // Widening each byte to int matches Color.FromArgb(int, int, int, int). Byte values
-            // always lie within its 0–255 limits.
-            return System.Drawing.Color.FromArgb((int)wpfColor.A, (int)wpfColor.R, (int)wpfColor.G, (int)wpfColor.B);
+            return System.Drawing.Color.FromArgb(wpfColor.A, wpfColor.R, wpfColor.G, wpfColor.B);
         }
 
         public static string ConvertWPFColor2HTML(System.Windows.Media.Color wpfColor)

@@ -17,17 +17,17 @@ namespace RadialSoftenLib
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            int d = System.Convert.ToInt32(parameter);
+            int fractionalDigits = System.Convert.ToInt32(parameter);
             // A negative digit count would make Math.Round throw, so it is rejected here with its
             // own message.
-            if (d < 0)
+            if (fractionalDigits < 0)
                 throw new ApplicationException("Fractional digit count cannot be less than 0");
 
             decimal res;
 
-            // AwayFromZero rounds midpoints up in magnitude, for example 2.345 with d = 2 gives
+            // AwayFromZero rounds midpoints up in magnitude, for example 2.345 with 2 digits gives
             // 2.35 and not the banker's 2.34.
-            res = Math.Round(System.Convert.ToDecimal(value), d, MidpointRounding.AwayFromZero);
+            res = Math.Round(System.Convert.ToDecimal(value), fractionalDigits, MidpointRounding.AwayFromZero);
             return res.ToString("0.00");
         }
 

@@ -59,7 +59,7 @@ namespace RadialSoftenLib
         public override DrawingContext ProcessImageWPF(DrawingContext drawingContext, BitmapSource originalImage, int currentWidthPix, int currentHeightPix,
             double externalIntensityParam, Melralor.Public.Common.IProgressable iProgressable)
         {
-            Brush wp = null;
+            Brush brush = null;
 
             // The clamp writes back into the property, so the stored value is changed too. The
             // inner stop offset then stays within about 0.5 to 1.
@@ -69,31 +69,31 @@ namespace RadialSoftenLib
                 MiddleColorDist = 100;
 
 
-            Color gdiColorOUTER = ColorTranslatorHelper.ConvertHTMLColor2WPF(OuterHTMLColor);
-            Color gdiColorINNER = ColorTranslatorHelper.ConvertHTMLColor2WPF(InnerHTMLColor);
-            Color wpfColorMID = Color.FromArgb(0, 0xff, 0xff, 0xff);
+            Color outerColor = ColorTranslatorHelper.ConvertHTMLColor2WPF(OuterHTMLColor);
+            Color innerColor = ColorTranslatorHelper.ConvertHTMLColor2WPF(InnerHTMLColor);
+            Color middleColor = Color.FromArgb(0, 0xff, 0xff, 0xff);
 
             // Host intensity is a percentage that scales the user's alpha. For example, A = 229 at
             // intensity 50 gives 114.5, which truncates to 114. Intensity above 100 can exceed 255
             // before the byte cast.
-            gdiColorOUTER.A = (byte)(int)(gdiColorOUTER.A * externalIntensityParam / 100.0);
-            gdiColorINNER.A = (byte)(int)(gdiColorINNER.A * externalIntensityParam / 100.0);
+            outerColor.A = (byte)(int)(outerColor.A * externalIntensityParam / 100.0);
+            innerColor.A = (byte)(int)(innerColor.A * externalIntensityParam / 100.0);
 
-            GradientStopCollection rcolColor = new GradientStopCollection();
-            rcolColor.Add(new GradientStop(gdiColorOUTER, 1));
+            GradientStopCollection gradientStops = new GradientStopCollection();
+            gradientStops.Add(new GradientStop(outerColor, 1));
             // With MiddleColorDist 50 the offset is 1 - 50/200 = 0.75. At 100 it is 0.5, and near
             // 0 it approaches 1, close to the outer stop.
-            rcolColor.Add(new GradientStop(gdiColorINNER, (1 - (MiddleColorDist / 200.0)) * 1));
+            gradientStops.Add(new GradientStop(innerColor, 1 - (MiddleColorDist / 200.0)));
             // A fully transparent stop at 0.2 keeps the centre of the image untouched. The
             // gradient fades in only beyond it.
-            rcolColor.Add(new GradientStop(wpfColorMID, 0.2));
-            wp = new RadialGradientBrush(rcolColor);
+            gradientStops.Add(new GradientStop(middleColor, 0.2));
+            brush = new RadialGradientBrush(gradientStops);
 
 
             // Radii of width/√2 and height/√2 put the ellipse exactly through the image corners,
             // because (w/2)²/(w²/2) + (h/2)²/(h²/2) = 1. The gradient therefore reaches its outer
             // colour at the corners. The empty pen draws no outline.
-            drawingContext.DrawEllipse(wp, new Pen(new SolidColorBrush(), 0.0), new System.Windows.Point(currentWidthPix / 2.0, currentHeightPix / 2.0),
+            drawingContext.DrawEllipse(brush, new Pen(new SolidColorBrush(), 0.0), new System.Windows.Point(currentWidthPix / 2.0, currentHeightPix / 2.0),
                                currentWidthPix / Math.Sqrt(2), currentHeightPix / Math.Sqrt(2));
 
             return drawingContext;

@@ -47,21 +47,21 @@ namespace RadialSoftenLib
         {
 #pragma warning disable 618
             // The cast throws if the host passes any other plug-in type.
-            RadialSoftenWPF rsp = (RadialSoftenWPF)iPlugin;
+            RadialSoftenWPF radialSoften = (RadialSoftenWPF)iPlugin;
 
-            var colorOuter = ColorTranslatorHelper.ConvertHTMLColor2WPF(rsp.OuterHTMLColor);
-            var colorInner = ColorTranslatorHelper.ConvertHTMLColor2WPF(rsp.InnerHTMLColor);
+            var colorOuter = ColorTranslatorHelper.ConvertHTMLColor2WPF(radialSoften.OuterHTMLColor);
+            var colorInner = ColorTranslatorHelper.ConvertHTMLColor2WPF(radialSoften.InnerHTMLColor);
 
             outerColorSampler.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(colorOuter.R, colorOuter.G, colorOuter.B));
             // Alpha 0–255 maps back to the 0–100 slider range. For example, 229 gives about 89.8,
             // so a round trip through GetHtmlColor can drift slightly below the original
             // percentage.
-            sliderOuterColorOpacity.Value = ((double)colorOuter.A) / 255.0 * 100.0;
+            sliderOuterColorOpacity.Value = colorOuter.A / 255.0 * 100.0;
 
             innerColorSampler.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(colorInner.R, colorInner.G, colorInner.B));
-            sliderInnerColorOpacity.Value = ((double)colorInner.A) / 255.0 * 100.0;
+            sliderInnerColorOpacity.Value = colorInner.A / 255.0 * 100.0;
 
-            sliderColor1ToColor2Ratio.Value = rsp.MiddleColorDist;
+            sliderColor1ToColor2Ratio.Value = radialSoften.MiddleColorDist;
 #pragma warning restore 618
         }
 
@@ -95,38 +95,38 @@ namespace RadialSoftenLib
 
             // Without a solid brush, white is used. This holds when the sampler has no background
             // yet.
-            SolidColorBrush b = colorSamplerRect.Background as SolidColorBrush;
-            if (b == null)
+            SolidColorBrush brush = colorSamplerRect.Background as SolidColorBrush;
+            if (brush == null)
             {
                 currentColor = System.Windows.Media.Color.FromRgb(255, 255, 255);
             }
             else
             {
-                currentColor = b.Color;
+                currentColor = brush.Color;
             }
 
-            string clr = ColorTranslatorHelper.ConvertWPFColor2HTML(currentColor);
+            string htmlColor = ColorTranslatorHelper.ConvertWPFColor2HTML(currentColor);
 
             // Slider 0–100 maps to alpha 0–255 with truncation. For example, 90 gives 229.5, which
             // becomes 229.
-            int opacity = (int)(((double)opacitySlider.Value / 100.0) * 255.0);
+            int opacity = (int)((opacitySlider.Value / 100.0) * 255.0);
             string colorOpacity = Convert.ToString((byte)opacity, 16);
 
             // The opacity hex is put in front of the six RGB digits taken from the HTML form.
-            return @"#" + colorOpacity + clr.TrimStart('#');
+            return @"#" + colorOpacity + htmlColor.TrimStart('#');
         }
 
         System.Windows.Media.Brush GetNewColor(Border currentColorSampler)
         {
-            ColorDialog cd = new ColorDialog();
+            ColorDialog colorDialog = new ColorDialog();
             if (currentColorSampler.Background is SolidColorBrush)
             {
                 // Starts the dialog at the sampler's current colour.
-                cd.Color = ColorTranslatorHelper.ConvertWPFColor2GDI(((SolidColorBrush)(currentColorSampler.Background)).Color);
+                colorDialog.Color = ColorTranslatorHelper.ConvertWPFColor2GDI(((SolidColorBrush)(currentColorSampler.Background)).Color);
             }
 
-            if (cd.ShowDialog() == DialogResult.OK)
-                return new SolidColorBrush(ColorTranslatorHelper.ConvertGDIColor2WPF(cd.Color));
+            if (colorDialog.ShowDialog() == DialogResult.OK)
+                return new SolidColorBrush(ColorTranslatorHelper.ConvertGDIColor2WPF(colorDialog.Color));
             // Null means the dialog was cancelled, and callers then leave the colour unchanged.
             return null;
         }
