@@ -12,65 +12,65 @@ namespace PicasaDataSourceLib
         private PicasaEntry photoItem; // NOTE: This is in memory-only cache, containing direct Google objects
 
         /// <summary>
-        /// Id of the entry
+        /// Download address of the original photo
         /// </summary>
-        private string sEntryId;
+        private string url;
 
         /// <summary>
-        /// Revision of the entry
+        /// Width of the original photo
         /// </summary>
-        private uint uRevision;
+        private uint width;
 
         /// <summary>
-        /// Timestamp of the entry
+        /// Height of the original photo
         /// </summary>
-        private uint uTimestamp;
+        private uint height;
 
         /// <summary>
-        /// Size of the entry
+        /// Size of the original photo in bytes
         /// </summary>
-        private uint uSize;
+        private uint size;
 
         #region Public methods
 
-        public string GetEntryId()
+        public string GetUrl()
         {
-            return sEntryId;
+            return url;
         }
 
-        public void SetEntryId(string sSetTo)
+        public void SetUrl(string value)
         {
-            sEntryId = sSetTo;
+            url = value;
         }
 
-        public uint GetRevision()
+        public uint GetWidth()
         {
-            return uRevision;
+            return width;
         }
 
-        public void SetRevision(uint uSetTo)
+        public void SetWidth(uint value)
         {
-            uRevision = uSetTo;
+            width = value;
         }
 
-        public uint GetTimestamp()
+        public uint GetHeight()
         {
-            return uTimestamp;
+            return height;
         }
 
-        public void SetTimestamp(uint uSetTo)
+        public void SetHeight(uint value)
         {
-            uTimestamp = uSetTo;
+            height = value;
         }
 
         public uint GetSize()
         {
-            return uSize;
+            return size;
         }
 
-        public void SetSize(uint uSetTo)
+        public void SetSize(uint value)
         {
-            uSize = uSetTo;
+            size = value;
         }
 
         public PicasaEntry GetEntry()

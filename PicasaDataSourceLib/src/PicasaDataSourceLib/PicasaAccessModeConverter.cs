@@ -19,25 +19,25 @@ namespace PicasaDataSourceLib
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            object obj1;
+            object caption;
             if (value == null)
-                obj1 = string.Empty;
+                caption = string.Empty;
             else
                 switch((PicasaAccessMode)value) 
                 {
                     case PicasaAccessMode.COMMUNITY_SEARCH: 
-                        obj1 = global::PicasaDataSource.Properties.Resources.PicasaAccessMode_CommunitySearch;
+                        caption = global::PicasaDataSource.Properties.Resources.PicasaAccessMode_CommunitySearch;
                         break;
                     case PicasaAccessMode.URL: 
-                        obj1 = global::PicasaDataSource.Properties.Resources.PicasaAccessMode_URL;
+                        caption = global::PicasaDataSource.Properties.Resources.PicasaAccessMode_URL;
                         break;
                     case PicasaAccessMode.USER_NAME:
-                        obj1 = global::PicasaDataSource.Properties.Resources.PicasaAccessMode_GalleryOwnerName;
+                        caption = global::PicasaDataSource.Properties.Resources.PicasaAccessMode_GalleryOwnerName;
                         break;
                     default:
                         throw new System.ApplicationException("Unsupported PicasaAccessMode value: " + (value == null ? "null" : value.ToString()));
                 }
-            return obj1;
+            return caption;
         }
 
         public object ConvertBack(object value, Type targetTypes, object parameter, System.Globalization.CultureInfo culture)

@@ -26,9 +26,9 @@ namespace PicasaDataSourceLib
             : base(fileName, absoluteLocation, containerLocation, commonContainerHash)
         {
             this.InitializePicasaEntry(entry);
-            this.uri_FS(fullSizeUrl);
-            this.uri_thumb(thumbnailUrl);
-            this.id_picasa(picasaId);
+            this.SetFullSizeUrl(fullSizeUrl);
+            this.SetThumbnailUrl(thumbnailUrl);
+            this.SetPicasaId(picasaId);
             this.parentContainer = parentContainer;
         }
 
@@ -50,32 +50,32 @@ namespace PicasaDataSourceLib
         /// <summary>
         /// The photo id, which keys the parent container's cache of full-size entries.
         /// </summary>
-        public string GetFilepath()
+        public string GetPicasaId()
         {
             return picasaId;
         }
 
-        public string uri_FS()
+        public string GetFullSizeUrl()
         {
             return fullSizeUrl;
         }
 
-        public void uri_FS(string value)
+        public void SetFullSizeUrl(string value)
         {
             fullSizeUrl = value;
         }
 
-        public string uri_thumb()
+        public string GetThumbnailUrl()
         {
             return thumbnailUrl;
         }
 
-        public void uri_thumb(string value)
+        public void SetThumbnailUrl(string value)
         {
             thumbnailUrl = value;
         }
 
-        public void id_picasa(string value)
+        public void SetPicasaId(string value)
         {
             picasaId = value;
         }

@@ -33,8 +33,8 @@ namespace PicasaDataSourceLib
         private bool _isRestricted = false;
         private string _albumName;
 
-        public PicasaContainer(string name, string thumbnailImageUrl)
-            : base(name, thumbnailImageUrl)
+        public PicasaContainer(string displayName, string parentHierarchyPath)
+            : base(displayName, parentHierarchyPath)
         { 
         }
 
@@ -167,13 +167,13 @@ namespace PicasaDataSourceLib
         /// </summary>
         private Dictionary<string, CacheEntry> fullOriginalImagesURLCache = null;
         /// <summary>
-        /// Looks up one picture's entry by source image id, from the cache or a fresh query. Unless
+        /// Looks up one picture's entry by photo id, from the cache or a fresh query. Unless
         /// bForceCacheRefresh is true, a miss returns null without calling the service. After a
         /// refresh, null still means the feed held no picture with that id.
         /// </summary>
-        public CacheEntry GetOrLoadFullImage(PicasaService service, string sourceImageUrl, bool bForceCacheRefresh)
+        public CacheEntry GetOrLoadFullImage(PicasaService service, string photoId, bool bForceCacheRefresh)
         {
-            if (fullOriginalImagesURLCache == null || fullOriginalImagesURLCache.ContainsKey(sourceImageUrl) == false)
+            if (fullOriginalImagesURLCache == null || fullOriginalImagesURLCache.ContainsKey(photoId) == false)
             {
                 if (bForceCacheRefresh == false)
                     return null;
@@ -184,34 +184,32 @@ namespace PicasaDataSourceLib
                 // Setting ExtraParameters changes the cached query object itself, so any later use
                 // of GetPhotoQuery also carries these parameters.
                 GetPhotoQuery().ExtraParameters = "imgmax=d";
-                PicasaFeed feedCache = service.Query(GetPhotoQuery());
-                foreach (PicasaEntry currentPicture in feedCache.Entries)
+                PicasaFeed feed = service.Query(GetPhotoQuery());
+                foreach (PicasaEntry currentPicture in feed.Entries)
                 {
-                    PhotoAccessor p = new PhotoAccessor(currentPicture);
-                    string lowResUrlCache = currentPicture.Media.Content.Attributes["url"] as string;
-                    string sourceIdCache = p.Id;
-                    uint width = p.Width;
-                    uint height = p.Height;
-                    uint fileSize = p.Size;
+                    PhotoAccessor photo = new PhotoAccessor(currentPicture);
+                    string originalUrl = currentPicture.Media.Content.Attributes["url"] as string;
+                    string entryPhotoId = photo.Id;
+                    uint width = photo.Width;
+                    uint height = photo.Height;
+                    uint fileSize = photo.Size;
 
                     // When the same id appears twice in the feed, the later entry wins; removing
                     // first keeps Add from throwing on a duplicate key.
-                    if (fullOriginalImagesURLCache.ContainsKey(sourceIdCache))//duplicate
-                        fullOriginalImagesURLCache.Remove(sourceIdCache);
+                    if (fullOriginalImagesURLCache.ContainsKey(entryPhotoId))//duplicate
+                        fullOriginalImagesURLCache.Remove(entryPhotoId);
 
                     CacheEntry cacheEntry = new CacheEntry();
-                    // The fields are stored out of their name order: width goes to revision and
-                    // height to timestamp, so readers must fetch them with the same mapping.
-                    cacheEntry.SetEntryId(lowResUrlCache);
-                    cacheEntry.SetRevision(width);
-                    cacheEntry.SetTimestamp(height);
+                    cacheEntry.SetUrl(originalUrl);
+                    cacheEntry.SetWidth(width);
+                    cacheEntry.SetHeight(height);
                     cacheEntry.SetSize(fileSize);
                     cacheEntry.SetEntry(currentPicture);
-                    fullOriginalImagesURLCache.Add(sourceIdCache, cacheEntry);
+                    fullOriginalImagesURLCache.Add(entryPhotoId, cacheEntry);
                 }
             }
-            if (fullOriginalImagesURLCache.ContainsKey(sourceImageUrl))
-                return fullOriginalImagesURLCache[sourceImageUrl];
+            if (fullOriginalImagesURLCache.ContainsKey(photoId))
+                return fullOriginalImagesURLCache[photoId];
             else
                 return null;
         }

@@ -606,9 +606,9 @@ namespace PicasaDataSourceLib
             image.InitializePicasaEntry(specificResultEntry);
             image.FileName = title;
             image.AbsoluteLocation = specificResultEntry.SelfUri.ToString();
-            image.uri_FS(fullSizeLoc);
-            image.id_picasa(photoEntry.Id);
-            image.uri_thumb(halfSizeLoc);
+            image.SetFullSizeUrl(fullSizeLoc);
+            image.SetPicasaId(photoEntry.Id);
+            image.SetThumbnailUrl(halfSizeLoc);
             image.FileModifiedDate = specificResultEntry.Updated;
             image.SetMetadata(CreateMetadataBridgeBasic(specificResultEntry));
             image.IsFullSizeOriginal = DownloadOriginalsByDefault;
@@ -696,7 +696,7 @@ namespace PicasaDataSourceLib
             }
             else
             {
-                CacheEntry tmp = img.GetParentContainer().GetOrLoadFullImage(GetPicasaService(), img.GetFilepath(), false);
+                CacheEntry tmp = img.GetParentContainer().GetOrLoadFullImage(GetPicasaService(), img.GetPicasaId(), false);
                 if (tmp != null) tmp.GetEntry().Delete();
             }
         }
@@ -722,13 +722,12 @@ namespace PicasaDataSourceLib
 
             PicasaContainer parentContainer = container as PicasaContainer;
             if (parentContainer == null) return string.Empty;
-            CacheEntry entry = (parentContainer).GetOrLoadFullImage(GetPicasaService(), picImg.GetFilepath(), true);
+            CacheEntry entry = (parentContainer).GetOrLoadFullImage(GetPicasaService(), picImg.GetPicasaId(), true);
             if (entry != null)
             {
-                // These CacheEntry accessors are read as width, height and byte size. For example,
-                // 4000 x 3000 gives 12 MP, and 2,097,152 bytes give 2 MB.
-                decimal width = entry.GetRevision();
-                decimal height = entry.GetTimestamp();
+                // For example, 4000 x 3000 gives 12 MP, and 2,097,152 bytes give 2 MB.
+                decimal width = entry.GetWidth();
+                decimal height = entry.GetHeight();
                 decimal size = entry.GetSize();
                 decimal mpix = ((width * height) / 1000000m);
 
@@ -760,23 +759,23 @@ namespace PicasaDataSourceLib
 
             string fullSizeLoc = null;
             // When originals are wanted but the image still has a downsized URL, the full entry is
-            // loaded and its GetEntryId value is used as the download address; without a cached full
+            // loaded and its GetUrl value is used as the download address; without a cached full
             // entry the downsized URL is used.
             if (this.DownloadOriginalsByDefault)
             {
                 if (!image.IsFullSizeOriginal)
                 {
-                    CacheEntry picEntry = img.GetParentContainer().GetOrLoadFullImage(GetPicasaService(), img.GetFilepath(), false);
-                    fullSizeLoc = picEntry != null ? picEntry.GetEntryId() : img.uri_FS();
+                    CacheEntry picEntry = img.GetParentContainer().GetOrLoadFullImage(GetPicasaService(), img.GetPicasaId(), false);
+                    fullSizeLoc = picEntry != null ? picEntry.GetUrl() : img.GetFullSizeUrl();
                 }
                 else
                 {
-                    fullSizeLoc = img.uri_FS();
+                    fullSizeLoc = img.GetFullSizeUrl();
                 }
             }
             else
             {
-                fullSizeLoc = img.uri_FS();
+                fullSizeLoc = img.GetFullSizeUrl();
             }
             MemoryStream byMemStream = base.GetNetworkBinaryStream(fullSizeLoc, image.FileModifiedDate, null);
             // GetBuffer returns the whole internal array, which can be longer than the data
@@ -1072,15 +1071,14 @@ namespace PicasaDataSourceLib
             {
                 if (picCnt.GetIsRestricted())
                 {
-                    PicasaContainer picCnt2Add = new PicasaContainer(global::PicasaDataSource.Properties.Resources.PicasaDataSource_CommSearchResult, container.HierarchyFullPathHashed);
-                    picCnt2Add.AbsoluteLocation = "http://picasaweb.google.com/data/feed/api/all?q=" + CommunitySearchQueryString;
-                    picCnt2Add.iDataSource = this;
-                    picCnt2Add.SetIsRestricted(false);
-                    picCnt2Add.SetAlbumName(null);
-                    picCnt2Add.SetPicasaEntry(null);
-                    picCnt2Add.IsCommunitySearchModeContainer = true;
-                    Container addedCnt = picCnt2Add;
-                    retCol.Add(addedCnt);
+                    PicasaContainer searchResultContainer = new PicasaContainer(global::PicasaDataSource.Properties.Resources.PicasaDataSource_CommSearchResult, container.HierarchyFullPathHashed);
+                    searchResultContainer.AbsoluteLocation = "http://picasaweb.google.com/data/feed/api/all?q=" + CommunitySearchQueryString;
+                    searchResultContainer.iDataSource = this;
+                    searchResultContainer.SetIsRestricted(false);
+                    searchResultContainer.SetAlbumName(null);
+                    searchResultContainer.SetPicasaEntry(null);
+                    searchResultContainer.IsCommunitySearchModeContainer = true;
+                    retCol.Add(searchResultContainer);
                 }
                 else
                 {
@@ -1208,8 +1206,7 @@ namespace PicasaDataSourceLib
             specificContainer.SetPicasaEntry(parentPhysical.GetPicasaEntry());
             specificContainer.IsVirtualContainer = true;
             specificContainer.Settings = inputVirtualCnt.Settings;
-            Container picCnt2Add = specificContainer;
-            return picCnt2Add;
+            return specificContainer;
         }
 
         public override void RotateImage(Image image, Rotation rotation, bool flipH, bool flipV, int? currentEXIFRotationFlag)
@@ -1238,8 +1235,8 @@ namespace PicasaDataSourceLib
             }
 
             photoEntry.Rotation = rotValue;
-            string cacheKeySrc = CreateCacheKey(picImg.uri_FS(), picImg.FileModifiedDate);
-            string cacheKeyThumb = CreateCacheKey(picImg.uri_thumb(), picImg.FileModifiedDate);
+            string cacheKeySrc = CreateCacheKey(picImg.GetFullSizeUrl(), picImg.FileModifiedDate);
+            string cacheKeyThumb = CreateCacheKey(picImg.GetThumbnailUrl(), picImg.FileModifiedDate);
             // Cached full-size and thumbnail binaries are dropped before the update, because the
             // server makes new images for the rotated photo.
             webBinaryCache.RemoveFromCache(cacheKeySrc);
@@ -1253,7 +1250,7 @@ namespace PicasaDataSourceLib
 
             // note - as specified above - Ptcasa apparently begins the generation of new images after a few seconds - in order to ft in a few seconds we left this loop with a delay inside
 
-            ThreadStart _retrieveThumbAfterThisAndSetPropsInFileObj = delegate ()
+            ThreadStart retrieveThumbAfterRotation = delegate ()
             {
                 try
                 {
@@ -1266,7 +1263,7 @@ namespace PicasaDataSourceLib
                     GenericExceptionHandler.HandleException(exc, true);
                 }
             };
-            _retrieveThumbAfterThisAndSetPropsInFileObj.BeginInvoke(null, null);
+            retrieveThumbAfterRotation.BeginInvoke(null, null);
         }
 
         public override IList<Image> GetContainerFiles(Container container)
@@ -1392,14 +1389,14 @@ namespace PicasaDataSourceLib
                 holder = picImg.GetParentContainer();
             }
 
-            CacheEntry entry = holder.GetOrLoadFullImage(GetPicasaService(), picImg.GetFilepath(), false);
+            CacheEntry entry = holder.GetOrLoadFullImage(GetPicasaService(), picImg.GetPicasaId(), false);
             if (entry != null)
             {
                 // Switching replaces the downsized URL and size metadata with those of the full
                 // entry and marks the image as original, so later calls return early.
-                picImg.uri_FS(entry.GetEntryId());
-                picImg.GetMetadata().Width = entry.GetRevision();
-                picImg.GetMetadata().Height = entry.GetTimestamp();
+                picImg.SetFullSizeUrl(entry.GetUrl());
+                picImg.GetMetadata().Width = entry.GetWidth();
+                picImg.GetMetadata().Height = entry.GetHeight();
                 picImg.GetMetadata().imageBinaryLenght = (int)entry.GetSize();
                 image.IsFullSizeOriginal = true;
             }
@@ -1415,9 +1412,9 @@ namespace PicasaDataSourceLib
             // The edited file is uploaded as a new photo and the old one is deleted only
             // afterwards, on a thread-pool thread. If that delete fails the old photo stays and
             // only a debug line is written.
-            string owner = GetUserIdFromUrl(picImg.GetPicasaFileEntry().SelfUri.Content, "data/entry/base/user");
+            string owner = GetPathSegmentAfter(picImg.GetPicasaFileEntry().SelfUri.Content, "data/entry/base/user");
             if (owner == null) return;
-            string albumId = GetUserIdFromUrl(picImg.GetPicasaFileEntry().SelfUri.Content, "albumid");
+            string albumId = GetPathSegmentAfter(picImg.GetPicasaFileEntry().SelfUri.Content, "albumid");
 
             // The upload target uses Credential_UserID as the user and the album id parsed from
             // the photo's self link.
@@ -1431,7 +1428,7 @@ namespace PicasaDataSourceLib
             picImg.InitializePicasaEntry(newEntry);
             SaveChangedMetadataNoStream(picImg, metadataEditVM);
 
-            ThreadStart _deleteOldEntry = delegate ()
+            ThreadStart deleteOldEntry = delegate ()
             {
                 try
                 {
@@ -1442,12 +1439,12 @@ namespace PicasaDataSourceLib
                     Debug.WriteLine("PicasaDS.SaveChanges2RemoteFileWRecompress: old entry not deleted: " + exc.Message);
                 }
             };
-            _deleteOldEntry.BeginInvoke(null, null);
+            deleteOldEntry.BeginInvoke(null, null);
         }
 
-        private Image CreateEntryFromBinaryStreamWithAppendingDefaultMetadata(Container e, Stream s, string fileName)
+        private Image CreateEntryFromBinaryStreamWithAppendingDefaultMetadata(Container container, Stream stream, string fileName)
         {
-            PicasaContainer cont = e as PicasaContainer;
+            PicasaContainer cont = container as PicasaContainer;
             if (cont == null) return null;
 
             string owner = null;
@@ -1460,29 +1457,27 @@ namespace PicasaDataSourceLib
             }
             else
             {
-                owner = GetUserIdFromUrl(cont.GetPicasaEntry().SelfUri.Content, "data/entry/base/user");
-                albumId = GetUserIdFromUrl(cont.GetPicasaEntry().SelfUri.Content, "albumid");
+                owner = GetPathSegmentAfter(cont.GetPicasaEntry().SelfUri.Content, "data/entry/base/user");
+                albumId = GetPathSegmentAfter(cont.GetPicasaEntry().SelfUri.Content, "albumid");
             }
             Uri postUri = new Uri(PicasaQuery.CreatePicasaUri(Credential_UserID, albumId));
             var cmd = new PicasaRequest(this.requestSettings);
             string mime = FileFormatManager.GetMIME(fileName);
             var service = cmd.Service;
             service.Credentials = GetPicasaService().Credentials;
-            PicasaEntry entry = (PicasaEntry)service.Insert(postUri, s, mime, fileName);
-            Image newImageEntry = CreateImageFromEntry(entry, false, cont);
-            return newImageEntry;
+            PicasaEntry entry = (PicasaEntry)service.Insert(postUri, stream, mime, fileName);
+            return CreateImageFromEntry(entry, false, cont);
         }
 
         /// <summary>
         /// Returns the path segment after prefix. For example, with prefix "albumid",
         /// ".../albumid/123/photoid/9" gives "123".
         /// </summary>
-        private string GetUserIdFromUrl(string selfURI, string prefix)
+        private string GetPathSegmentAfter(string selfURI, string prefix)
         {
-            string url_pat = @"{0}/[^/]*/";
-            url_pat = string.Format(url_pat, prefix);
+            string urlPattern = string.Format(@"{0}/[^/]*/", prefix);
 
-            Regex urlRx = new Regex(url_pat);
+            Regex urlRx = new Regex(urlPattern);
             Match match = urlRx.Match(selfURI);
             // Match never returns null, so a failed match still goes into this branch; its empty
             // Value then gives an empty string, not null.
@@ -1518,7 +1513,7 @@ namespace PicasaDataSourceLib
             if (picImg == null) return null;
             try
             {
-                return base.GetNetworkBinaryStream(picImg.uri_FS(), image.FileModifiedDate, iProgress);
+                return base.GetNetworkBinaryStream(picImg.GetFullSizeUrl(), image.FileModifiedDate, iProgress);
             }
             catch (Exception exc)
             {
@@ -1742,8 +1737,8 @@ namespace PicasaDataSourceLib
                 {
                     if (detectExixting)
                     {
-                        ReadOnlyCollection<string> srcColl = ConvertCommaoSepStr2StrCol(userComment, new char[] { ',', ';' }, true);
-                        ReadOnlyCollection<string> existing = ConvertCommaoSepStr2StrCol(orgCommentOnServer, new char[] { ',', ';' }, true);
+                        ReadOnlyCollection<string> srcColl = ConvertCommaSepStr2StrCol(userComment, new char[] { ',', ';' }, true);
+                        ReadOnlyCollection<string> existing = ConvertCommaSepStr2StrCol(orgCommentOnServer, new char[] { ',', ';' }, true);
                         string newOne = string.Empty;
                         foreach (string keyword in srcColl)
                         {
@@ -1783,7 +1778,7 @@ namespace PicasaDataSourceLib
             }
         }
 
-        private ReadOnlyCollection<string> ConvertCommaoSepStr2StrCol(string str, char[] sepChars, bool trimm)
+        private ReadOnlyCollection<string> ConvertCommaSepStr2StrCol(string str, char[] sepChars, bool trimm)
         {
             if (str == null) return new ReadOnlyCollection<string>(new string[0].ToList<string>());
             string[] splitArr = str.Split(sepChars, StringSplitOptions.RemoveEmptyEntries);
@@ -1808,7 +1803,7 @@ namespace PicasaDataSourceLib
             if (picImg == null) return null;
             try
             {
-                return base.GetNetworkBinaryStream(picImg.uri_thumb(), picImg.FileModifiedDate, null);
+                return base.GetNetworkBinaryStream(picImg.GetThumbnailUrl(), picImg.FileModifiedDate, null);
             }
             catch (Exception exc)
             {
