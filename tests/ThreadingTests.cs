@@ -25,7 +25,8 @@ namespace Tests
             ThreadSynchroHelper.GUIThread = Thread.CurrentThread;
             ThreadSynchroHelper.GUIThreadSynchroContext = gui;
 
-            await Task.Run(() => new ObservableCollectionFT<int>().Add(1));
+            // A thread of its own, as a pool thread may be the one this test started on.
+            await Task.Factory.StartNew(() => new ObservableCollectionFT<int>().Add(1), TaskCreationOptions.LongRunning);
 
             Assert.Equal(1, gui.Sends);
         }
