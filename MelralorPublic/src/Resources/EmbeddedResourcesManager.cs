@@ -10,8 +10,7 @@ namespace Melralor.Public.Resources
 
         public Stream GetResourceStream(string path, GetExecutingAssemblyDelegate executingAssemblyDelegate)
         {
-            var resourceStream = GetEmbeddedResourceStream(path, executingAssemblyDelegate);
-            return resourceStream;
+            return GetEmbeddedResourceStream(path, executingAssemblyDelegate);
         }
 
         public Stream GetEmbeddedResourceStream(string path, GetExecutingAssemblyDelegate executingAssemblyDelegate)

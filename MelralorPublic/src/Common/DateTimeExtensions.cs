@@ -21,10 +21,6 @@ namespace Melralor.Public.Common
 			{
 				return true;
 			}
-			if (!dateTime1.HasValue && !dateTime2.HasValue)
-			{
-				return true;
-			}
 
 			if (dateTime1.HasValue && !dateTime2.HasValue)
 			{
@@ -62,10 +58,6 @@ namespace Melralor.Public.Common
 
 			// Both null is not strictly before, so a strict comparison returns false; any single
 			// null also returns false.
-			if (!dateTime1.HasValue && !dateTime2.HasValue)
-			{
-				return false;
-			}
 			if (!dateTime1.HasValue && !dateTime2.HasValue)
 			{
 				return false;
@@ -109,10 +101,6 @@ namespace Melralor.Public.Common
 			{
 				return true;
 			}
-			if (!dateTime1.HasValue && !dateTime2.HasValue)
-			{
-				return true;
-			}
 
 			if (dateTime1.HasValue && !dateTime2.HasValue)
 			{
@@ -150,10 +138,6 @@ namespace Melralor.Public.Common
 			{
 				return false;
 			}
-			if (!dateTime1.HasValue && !dateTime2.HasValue)
-			{
-				return false;
-			}
 
 			if (dateTime1.HasValue && !dateTime2.HasValue)
 			{
@@ -186,10 +170,6 @@ namespace Melralor.Public.Common
 		public static bool EqualsIgnoreTimePart(this DateTime? dateTime1, DateTime? dateTime2)
 		{
 			// Both null counts as the same day; exactly one null does not.
-			if (!dateTime1.HasValue && !dateTime2.HasValue)
-			{
-				return true;
-			}
 			if (!dateTime1.HasValue && !dateTime2.HasValue)
 			{
 				return true;
