@@ -48,8 +48,8 @@ namespace PicasaDataSourceLib
         private bool isAlbumURLMode;
         private bool isUserNameMode;
 
+        private string userId;
         private string password;
-        private string specificAccessFileName;
         private string userSpecificAlbumId;
         private PicasaContainer rootContainer;
         private PicasaService picasaService;
@@ -164,17 +164,16 @@ namespace PicasaDataSourceLib
 
 
         /// <summary>
-        /// This property stores the user name, not a password, despite the field's name; a change
-        /// raises PropertyChanged.
+        /// The user name; a change raises PropertyChanged.
         /// </summary>
         public string Credential_UserID
         {
-            get => password;
+            get => userId;
             set
             {
-                if (value != password)
+                if (value != userId)
                 {
-                    password = value;
+                    userId = value;
                     OnPropertyChanged(nameof(Credential_UserID));
                 }
             }
@@ -226,7 +225,7 @@ namespace PicasaDataSourceLib
                     if (!this.IsAnnonymousAccess)
                     {
                         string cachedPassword;
-                        bool? tmp = false;
+                        bool? credentialsChoice = false;
 
                         // The cache key is SourceURI plus Credential_UserID, so a password entered
                         // once is reused by every instance with the same pair within this process.
@@ -236,18 +235,18 @@ namespace PicasaDataSourceLib
                             {
                                 // With an owner window the credentials dialog runs on that
                                 // window's dispatcher and this thread blocks on Wait() until it
-                                // closes, so the outcome is in tmp before it is read below. A null
-                                // result leaves tmp null.
-                                CommunicatesWndParentWnd.Dispatcher.BeginInvoke(new ThreadStart(() => tmp = AskAuthPassword(out this.specificAccessFileName, CommunicatesWndParentWnd))).Wait();
+                                // closes, so the outcome is in credentialsChoice before it is read
+                                // below. A null result leaves credentialsChoice null.
+                                CommunicatesWndParentWnd.Dispatcher.BeginInvoke(new ThreadStart(() => credentialsChoice = AskAuthPassword(out this.password, CommunicatesWndParentWnd))).Wait();
                             }
                             else
                             {
                                 // Without an owner window the dialog needs its own STA thread,
                                 // which WPF windows require; Join() blocks until the dialog closes
-                                // so tmp and specificAccessFileName are set before use.
+                                // so credentialsChoice and password are set before use.
                                 ThreadStart threadStart = delegate ()
                                 {
-                                    tmp = AskAuthPassword(out this.specificAccessFileName, CommunicatesWndParentWnd);
+                                    credentialsChoice = AskAuthPassword(out this.password, CommunicatesWndParentWnd);
                                 };
 
                                 var thread = new Thread(threadStart);
@@ -258,20 +257,20 @@ namespace PicasaDataSourceLib
                         }
                         else
                         {
-                            tmp = true;
-                            specificAccessFileName = cachedPassword;
+                            credentialsChoice = true;
+                            password = cachedPassword;
                         }
 
-                        // tmp has three states. True uses the entered credentials, false means the
-                        // user chose anonymous access, and null (dialog cancelled) leaves
-                        // picasaService unset, so this method returns null and the next call asks
-                        // again.
-                        if (tmp == true)
+                        // credentialsChoice has three states. True uses the entered credentials,
+                        // false means the user chose anonymous access, and null (dialog cancelled)
+                        // leaves picasaService unset, so this method returns null and the next call
+                        // asks again.
+                        if (credentialsChoice == true)
                         {
-                            res.setUserCredentials(Credential_UserID, specificAccessFileName);
+                            res.setUserCredentials(Credential_UserID, password);
                             picasaService = res;
                         }
-                        else if (tmp == false)
+                        else if (credentialsChoice == false)
                         {
                             IsAnnonymousAccess = true;
                             picasaService = res;
@@ -696,8 +695,8 @@ namespace PicasaDataSourceLib
             }
             else
             {
-                CacheEntry tmp = img.GetParentContainer().GetOrLoadFullImage(GetPicasaService(), img.GetPicasaId(), false);
-                if (tmp != null) tmp.GetEntry().Delete();
+                CacheEntry cachedEntry = img.GetParentContainer().GetOrLoadFullImage(GetPicasaService(), img.GetPicasaId(), false);
+                if (cachedEntry != null) cachedEntry.GetEntry().Delete();
             }
         }
 
@@ -1169,7 +1168,7 @@ namespace PicasaDataSourceLib
             string key = GetAuthTokenCacheKey();
             if (!globalAuthenticationTokenCache.Contains(key))
             {
-                globalAuthenticationTokenCache.Add(key, this.specificAccessFileName);
+                globalAuthenticationTokenCache.Add(key, this.password);
             }
         }
 
