@@ -4,7 +4,7 @@ namespace Melralor.Public.Common
 {
     public static class StringExtensions
     {
-        private static char[] FS_NORMALIZE_TRIM_CAHRS = new char[] { ' ', '\\' };
+        private static char[] FS_NORMALIZE_TRIM_CHARS = new char[] { ' ', '\\' };
 
         /// <summary>
         /// Trims trailing spaces and backslashes. A bare drive then gets its root backslash back:
@@ -13,7 +13,7 @@ namespace Melralor.Public.Common
         public static string NormalizeFSName(this string input)
         {
             if (input == null) return null;
-            string output = input.TrimEnd(FS_NORMALIZE_TRIM_CAHRS);
+            string output = input.TrimEnd(FS_NORMALIZE_TRIM_CHARS);
             if (output.EndsWith(":")) 
                 { output += "\\"; }
             return output;

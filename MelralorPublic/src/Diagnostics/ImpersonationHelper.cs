@@ -36,13 +36,13 @@ namespace Melralor.Public.Diagnostics
         /// treated as impersonation and also shows a message box, so call it only where UI is
         /// allowed.
         /// </summary>
-        public static bool IsImperonatingCurrently()
+        public static bool IsImpersonatingCurrently()
         {
-            WindowsIdentity wi = WindowsIdentity.GetCurrent();
+            WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent();
             string processOwnerName = System.Environment.UserDomainName + "\\" + System.Environment.UserName;
-            if (processOwnerName != wi.Name)
+            if (processOwnerName != currentIdentity.Name)
             {
-                MessageBox.Show(string.Format("Process Owner:[{0}] != Thread owner: [{1}] ", processOwnerName, wi.Name));
+                MessageBox.Show(string.Format("Process Owner:[{0}] != Thread owner: [{1}] ", processOwnerName, currentIdentity.Name));
                 return true;
             }
             else
