@@ -25,7 +25,7 @@ namespace PicasaDataSourceLib
         /// This is shared by every container in the process and keeps its contents across
         /// instances; it is excluded from serialization because it is static.
         /// </summary>
-        private static Hashtable fullOrgImgURLCache_Cache = new Hashtable();
+        private static Hashtable sharedFullImagesURLCaches = new Hashtable();
 
         private string _userName;
         private string _searchQuery;
@@ -52,7 +52,7 @@ namespace PicasaDataSourceLib
         /// Key for the shared static cache. With user "u" and album "a" the key is "a|u"; a null
         /// name gives an empty segment.
         /// </summary>
-        private string DGetFullOrgImgURLCache_Cache_Key()
+        private string GetSharedCacheKey()
         { 
             return GetAlbumName() + "|" + GetUserName();
         }
@@ -147,18 +147,18 @@ namespace PicasaDataSourceLib
             bitmapImages = list;
         }
 
-        private Dictionary<string, CacheEntry> DGetFullOriginalImagesURLCache_Container()
+        private Dictionary<string, CacheEntry> GetSharedFullImagesURLCache()
         {
-                if(fullOrgImgURLCache_Cache.Contains(DGetFullOrgImgURLCache_Cache_Key()))
-                return (Dictionary<string, CacheEntry>)fullOrgImgURLCache_Cache[DGetFullOrgImgURLCache_Cache_Key()];
+                if(sharedFullImagesURLCaches.Contains(GetSharedCacheKey()))
+                return (Dictionary<string, CacheEntry>)sharedFullImagesURLCaches[GetSharedCacheKey()];
             else
                 return null;
         }
-        private void DSetFullOriginalImagesURLCache_Container(Dictionary<string, CacheEntry> fullOriginalImagesURLCache)
+        private void SetSharedFullImagesURLCache(Dictionary<string, CacheEntry> fullOriginalImagesURLCache)
         {
-            if(fullOrgImgURLCache_Cache.Contains(DGetFullOrgImgURLCache_Cache_Key()))
-                fullOrgImgURLCache_Cache.Remove(DGetFullOrgImgURLCache_Cache_Key());
-            fullOrgImgURLCache_Cache.Add(DGetFullOrgImgURLCache_Cache_Key(), fullOriginalImagesURLCache);
+            if(sharedFullImagesURLCaches.Contains(GetSharedCacheKey()))
+                sharedFullImagesURLCaches.Remove(GetSharedCacheKey());
+            sharedFullImagesURLCaches.Add(GetSharedCacheKey(), fullOriginalImagesURLCache);
         }
 
         /// <summary>
